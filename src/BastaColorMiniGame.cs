@@ -65,9 +65,9 @@ public class BastaColorMiniGame : MonoBehaviour {
 
 	void Finish(){
 		Debug.Log("<color=blue>All Done!</color>");
-		HintWithAssets.instance.SetStepsDone(0);
-		HintWithAssets.instance.SetStepsDone(1);
-		HintWithAssets.instance.SetStepsDone(2);
+		HintWithAssets.instance.SetStepDone(0);
+		HintWithAssets.instance.SetStepDone(1);
+		HintWithAssets.instance.SetStepDone(2);
 		transform.parent.parent.GetComponent<MiniGameContrloller>().DeactivateListenerOnClose(4);
 		pointer.SetActive(false);
 		Invoke("DelayFinish",1.3f);

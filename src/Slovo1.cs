@@ -128,7 +128,7 @@ public class Slovo1 : MonoBehaviour {
             if(transform.position == lerpPosition)
             {
                 if(transform.GetComponent<SpriteRenderer>() != null &&
-                    transform.GetComponent<Slovo>() != null)
+                    transform.GetComponent<Slovo1>() != null)
                 {
                     transform.GetComponent<SpriteRenderer>().maskInteraction = SpriteMaskInteraction.VisibleInsideMask;
 
@@ -319,7 +319,7 @@ public class Slovo1 : MonoBehaviour {
         if (selected != null)
         {
             // da li je program dobio tacnu kutiju
-            if (selected.GetComponent<Slovo>().kutija == id)
+            if (selected.GetComponent<Slovo1>().kutija == id)
             {
                 // The collider is disabled so a placed piece can no longer be dragged or trigger
                 // boxes.

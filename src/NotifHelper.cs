@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// The notification badge on a button.
+/// </summary>
+public class NotifHelper : MonoBehaviour {
+
+	public GameObject badge;
+
+	public void SetShowBool(bool b) {
+		badge.SetActive(b);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SetAnimationBool : MonoBehaviour {
+
+	public void setBoolFalse (string name) {
+		GetComponent<Animator>().SetBool(name, false);
+	}
+}
