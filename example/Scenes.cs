@@ -431,27 +431,31 @@ public static class Scenes
         notif.badge = Obj("badge", s.timer.notification.transform);
         Fill(s.timer, timerObj.transform);
 
-        // Save and load: four panels of slots.
-        GameObject slots = Obj("SaveLoadSlots", c, false);
+        // Save and load: four panels of slots (closed), under an active holder whose Awake sets instance.
+        GameObject slots = Obj("SaveLoadSlots", c);
         s.loadingScreen = slots.AddComponent<LoadingScreenHelper>();
-        s.loadingScreen.saveSlotsStartSettings = SlotPanel("saveStart", slots.transform);
-        s.loadingScreen.loadSlotsStartSettings = SlotPanel("loadStart", slots.transform);
-        s.loadingScreen.saveSlotsLevelSettings = SlotPanel("saveLevel", slots.transform);
-        s.loadingScreen.loadSlotsLevelSettings = SlotPanel("loadLevel", slots.transform);
+        s.loadingScreen.saveSlotsStartSettings = SlotPanel("saveStart", slots.transform, true);
+        s.loadingScreen.loadSlotsStartSettings = SlotPanel("loadStart", slots.transform, false);
+        s.loadingScreen.saveSlotsLevelSettings = SlotPanel("saveLevel", slots.transform, true);
+        s.loadingScreen.loadSlotsLevelSettings = SlotPanel("loadLevel", slots.transform, false);
 
         s.startScreen.SetActive(true);
     }
 
-    static SaveLoadSlot[] SlotPanel(string name, Transform parent)
+    static SaveLoadSlot[] SlotPanel(string name, Transform parent, bool save)
     {
-        GameObject panel = Obj(name, parent);
+        GameObject panel = Obj(name, parent, false);
         GameObject dialogs = Obj("dialogs", panel.transform);
         var result = new SaveLoadSlot[3];
         for (int i = 0; i < result.Length; i++)
         {
             GameObject slot = Obj("slot" + (i + 1), panel.transform);
-            for (int k = 0; k < 6; k++) Label("data" + k, slot.transform);
+            // Children 1-3: the empty label, the device, the time; 5: the details, texts 7-10 (level, coins, hints, skips).
+            for (int k = 0; k < 5; k++) Label("data" + k, slot.transform);
+            GameObject details = Obj("details", slot.transform);
+            for (int k = 0; k < 11; k++) Label("detail" + k, details.transform);
             SaveLoadSlot sl = slot.AddComponent<SaveLoadSlot>();
+            slot.AddComponent<Button>().onClick.AddPersistentListener(save ? (UnityAction)sl.SaveOnSlot : sl.LoadSlot);
             sl.id = i + 1;
             Fill(sl, dialogs.transform);
             foreach (GameObject d in new[] { sl.progressSyncDialog, sl.overwriteDialog, sl.successfullySavedDialog, sl.loadConfirmDialog }) d.SetActive(false);
