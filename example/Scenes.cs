@@ -33,6 +33,8 @@ public class GameScene
     public SettingsController settingsController;
     public TurnOnSound turnOnSound;
     public Text coinsText, coinsText2, pointsText, levelCoinsText, toastText;
+    public LogoHelper logoHelper;
+    public GameObject languageScreen;
 }
 
 public static class Scenes
@@ -208,6 +210,8 @@ public static class Scenes
         s.communication = Obj("CommunicationController", null).AddComponent<CommunicationController>();
         GameObject commFields = Obj("Fields", s.communication.transform);
         s.communication.giftScreenOnStart = Obj("GiftScreen", commFields.transform, false).AddComponent<OnStart>();
+        // A notification gift shows the gift screen.
+        s.communication.onChurnNoifEnter.AddPersistentListener(Act<bool>(s.communication.giftScreenOnStart.gameObject.SetActive, true));
         Fill(s.communication, commFields.transform);
         foreach (GameObject g in new[] { s.communication.noConnectionScreen, s.communication.AfterBuy, s.communication.rateYesNo }) g.SetActive(false);
         s.interstitial = Obj("InterstitialController", null).AddComponent<InterstitialController>();
@@ -344,6 +348,14 @@ public static class Scenes
         ppc.currentLevel.gameObject.AddComponent<LocalizedText>().xmlTag = "level";
         ppc.playButtonMainText = Obj("playButtonText", ss).transform;
         Btn("Play", ss, () => s.startScreen.SetActive(false), () => s.levelUI.SetActive(true), lc.CheckLvlStarted);
+        // The title logo of the saved language: one sprite per language index, the main image and
+        // two child images (child 0 for Spanish and Portuguese, child 1 for Arabic).
+        GameObject title = Obj("TitleLogo", ss);
+        s.logoHelper = title.AddComponent<LogoHelper>();
+        s.logoHelper.logo = title.AddComponent<Image>();
+        s.logoHelper.logos = Enumerable.Range(0, 21).Select(i => new Sprite { name = "logo" + i }).ToArray();
+        Add<Image>("logoChild0", title.transform);
+        Add<Image>("logoChild1", title.transform);
 
         // The win screen: points with its layout markers (children 11 to 16), the continue button
         // whose listeners TutorialEnd and CheckLastLevel switch by index.
@@ -430,6 +442,16 @@ public static class Scenes
         NotifHelper notif = s.timer.notification.AddComponent<NotifHelper>();
         notif.badge = Obj("badge", s.timer.notification.transform);
         Fill(s.timer, timerObj.transform);
+
+        // The language screen: each language's button sits six levels below it, under an object
+        // named by the language key, with its checkmark marks.
+        s.languageScreen = Obj("LanguageScreen", c, false);
+        Transform grid = Obj("Grid", Obj("Content", Obj("Viewport", Obj("Scroll", s.languageScreen.transform).transform).transform).transform).transform;
+        foreach (string lang in new[] { "english", "deutsch", "francis", "espanol", "italiano", "portugales", "ruski", "turkey", "japanese", "korean", "chinese", "arabic" })
+        {
+            Button b = Btn("Button", Obj(lang, grid).transform);
+            b.gameObject.AddComponent<onPressButton>().objForActivation = new[] { Obj("checkmark", b.transform, false) };
+        }
 
         // Save and load: four panels of slots.
         GameObject slots = Obj("SaveLoadSlots", c, false);
