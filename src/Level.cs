@@ -660,9 +660,7 @@ public class Level : MonoBehaviour {
     {
         LevelController.instance.LevelUI.GetComponent<OnStart>().onEnable.Invoke();
 
-        // The next level ID must be set before nextLevel runs, because the next level is built
-        // from currentLevelID.
-        LevelController.currentLevelID = RasporedNivoa.instance.UzmiSledeci(LevelController.currentLevelID);
+        // nextLevel moves currentLevelID on to the next level of the schedule itself.
         Camera.main.GetComponent<LevelController>().nextLevel();
     }
 

@@ -232,12 +232,11 @@ public class LevelController : MonoBehaviour {
 
         int a = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
         // Wraps to index 0 only when the index is strictly greater than ukupnoNivoa, so an index
-        // equal to ukupnoNivoa is still loaded. Note that a is a schedule index and is used as the
-        // prefab name.
+        // equal to ukupnoNivoa is still loaded. The prefab is named by the level ID at index a.
         if (a > RasporedNivoa.instance.ukupnoNivoa) {
             a = 0;
         }
-        currentLvlInstance    = Instantiate(Resources.Load(a.ToString(), typeof(GameObject))) as GameObject;
+        currentLvlInstance    = Instantiate(Resources.Load(RasporedNivoa.instance.UzmiIDPoIndexu(a).ToString(), typeof(GameObject))) as GameObject;
         currentLvlInstance.transform.parent = parentForlRooms;
         currentLvlInstance.SetActive(true);
         StartTimer(true);
