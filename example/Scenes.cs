@@ -165,10 +165,13 @@ public static class Scenes
     {
         using (Engine.AssetScope())
         {
-            GameObject root = Obj(id.ToString(), null);
+            // Saved inactive: LevelController parents each copy, then activates it.
+            GameObject root = Obj(id.ToString(), null, false);
             root.tag = "level";
             Level level = root.AddComponent<Level>();
             level.id = id;
+            // Child 0: the level background behind its mini-games.
+            Obj("background", root.transform).AddComponent<BackgroundController>();
             level.room = roomNames[id % roomNames.Length];
             level.tezina = 5;
             level.points = 1000;
@@ -187,7 +190,7 @@ public static class Scenes
             {
                 GameObject pointer = Obj("hintPointer" + i, root.transform, false);
                 hint.steps[i] = new UnityEvent();
-                hint.steps[i].AddPersistentListener(Act<bool>(pointer.SetActive, true));
+                hint.steps[i].AddPersistentListener((UnityAction<bool>)pointer.SetActive, true);
             }
             hint.bc = Obj("closeHint", root.transform).AddComponent<Button>().gameObject.AddComponent<BackButton>();
             hint.doAtTheStart.AddPersistentListener((UnityAction)level.CheckLvlStarted);
@@ -286,8 +289,8 @@ public static class Scenes
         LevelController lc = s.levelController;
         PlayerPrefsController ppc = s.playerPrefsController;
 
-        // The level UI: its children are read by index (5: coins, 7: hint button, 8: hint fill,
-        // 11-14: the help pointer, the hint arrow, the background and the hint icon).
+        // The level UI: its children are read by index (5: coins, 7: the tutorial's overlay, 8: hint
+        // fill, beside the hint button, 11-14: the help pointer, the hint arrow, the background and the hint icon).
         s.levelUI = Obj("LevelUI", c, false);
         s.levelUI.tag = "levelUI";
         s.levelUI.AddComponent<OnStart>();
@@ -302,9 +305,12 @@ public static class Scenes
                     s.levelCoinsText = Label("coinsText", coinsBar.transform);
                     break;
                 case 6:
-                    lc.useSkipBtn = Btn("useSkipBtn", ui, lc.DirectToNextLevel);
+                    lc.useSkipBtn = Btn("useSkipBtn", ui, lc.UseSkip);
                     break;
                 case 7:
+                    Obj("tutorialOverlay", ui, false);
+                    break;
+                case 9:
                     lc.hintBtn = Obj("hintBtn", ui);
                     lc.useHintBtn = lc.hintBtn.AddComponent<Button>();
                     lc.useHintBtn.onClick.AddPersistentListener(Act<GameObject>(lc.UseHint, null));
@@ -379,6 +385,8 @@ public static class Scenes
         loader.toInterstitialDeley = 0.1f;
         loader.changeLvlAfter = 0.2f;
         loader.fadeOutAfter = 0.2f;
+        // Closing the win screen brings the next level (TutorialEnd and CheckLastLevel mute this).
+        winOnStart.onDisable.AddPersistentListener((UnityAction<bool>)s.loadNextLevel.SetActive, true);
 
         s.continueWinScreenBtn = Btn("ContinueBtn", win,
             () => s.youWinScreen.SetActive(false), () => s.loadNextLevel.SetActive(true),
