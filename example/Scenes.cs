@@ -147,6 +147,8 @@ public static class Scenes
         language.logoScript = Logo;
         // What the Steam client's language callback does on the first frame.
         language.gameObject.AddComponent<OnStart>().onEnable.AddPersistentListener((UnityAction)language.SetLanguage);
+        // The first scene's receiver of the store's callbacks.
+        Obj("CommunicationController", null).AddComponent<CommunicationControllerPrvaScena>();
     }
 
     // ---- scene 3: the loading screen between a load and the game ----
@@ -210,6 +212,9 @@ public static class Scenes
         s.communication.giftScreenOnStart = Obj("GiftScreen", commFields.transform, false).AddComponent<OnStart>();
         Fill(s.communication, commFields.transform);
         foreach (GameObject g in new[] { s.communication.noConnectionScreen, s.communication.AfterBuy, s.communication.rateYesNo }) g.SetActive(false);
+        // The after-buy panel, read by index: child 4, and child 3's parts 4 (the amount) to 12.
+        for (int i = 0; i < 5; i++) Obj("part" + i, s.communication.AfterBuy.transform);
+        for (int i = 0; i < 13; i++) { if (i == 4) Label("amount", s.communication.AfterBuy.transform.GetChild(3)); else Obj("item" + i, s.communication.AfterBuy.transform.GetChild(3)); }
         s.interstitial = Obj("InterstitialController", null).AddComponent<InterstitialController>();
         s.saveLoad = Obj("SaveLoadControll", null).AddComponent<SaveLoadControll>();
 
@@ -425,7 +430,7 @@ public static class Scenes
         s.timer = timerObj.AddComponent<Timer>();
         s.timer.hoursBetweenSpins = 6;
         s.timer.spin = Obj("spin", timerObj.transform);
-        Add<Button>("spinBtn", s.timer.spin.transform);
+        s.timer.spin.AddComponent<Button>();
         s.timer.notification = Obj("notification", timerObj.transform);
         NotifHelper notif = s.timer.notification.AddComponent<NotifHelper>();
         notif.badge = Obj("badge", s.timer.notification.transform);
@@ -483,8 +488,15 @@ public static class Scenes
         s.coinHelperStart = MakeShop("Shop", out s.shop);
         s.coinHelperLevel = MakeShop("LevelShop", out s.levelShop);
         PlayerPrefsController ppc = s.playerPrefsController;
-        ppc.shopScreen = s.shop;
-        ppc.regularShop = s.shop.transform.GetChild(0).gameObject;
+        // The shop opened from the level UI, and the start screen's.
+        ppc.shopScreen = s.levelShop;
+        ppc.regularShop = s.shop;
+        // A hint's buy button (item 5): the checkmark, then the purchase.
+        onPressButton press = null;
+        Button buy = Btn("BuyHint", s.levelShop.transform.GetChild(2), () => press.CheckBuy(200), () => ppc.BuyFromShop(5));
+        press = buy.gameObject.AddComponent<onPressButton>();
+        press.checkmark = Obj("checkmark", buy.transform);
+        press.checkmark.AddComponent<Animator>();
         ppc.getHintScreen = Obj("getHintScreen", c, false);
         ppc.getSkipScreen = Obj("getSkipScreen", c, false);
 
@@ -494,7 +506,7 @@ public static class Scenes
         sot.coinHelperStart = s.coinHelperStart;
         sot.coinHelperLevel = s.coinHelperLevel;
         Fill(sot, offers.transform);
-        GameObject offerScreen = Obj("SpecialOffer", c);
+        GameObject offerScreen = Obj("SpecialOffer", c, false);
         SpecialOffer so = offerScreen.AddComponent<SpecialOffer>();
         Fill(so, offerScreen.transform);
         so.coinsImg = offerScreen.AddComponent<Image>();
@@ -507,6 +519,8 @@ public static class Scenes
         s.steam = steamObj.AddComponent<SteamScript>();
         s.steam.shop = s.shop;
         Fill(s.steam, steamObj.transform);
+        s.steam.blockButton.gameObject.AddComponent<BackButton>();
+        s.steam.blockButtonUI.gameObject.AddComponent<BackButton>();
         s.steam.problemPurchasingObj.SetActive(false);
         s.steam.problemPurchasingObjLevelUI.SetActive(false);
     }
