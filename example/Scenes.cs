@@ -169,6 +169,8 @@ public static class Scenes
             root.tag = "level";
             Level level = root.AddComponent<Level>();
             level.id = id;
+            // Child 0: the level background behind its mini-games.
+            Obj("background", root.transform).AddComponent<BackgroundController>();
             level.room = roomNames[id % roomNames.Length];
             level.tezina = 5;
             level.points = 1000;
@@ -222,13 +224,14 @@ public static class Scenes
         Add<VideoController>("VideoController", m);
         Add<GeoLocationHelper>("GeoLocationHelper", m);
         Add<RasporedNivoa>("RasporedNivoa", m);
+        Add<VolumeManager>("VolumeManager", m);
         ToastController toast = Add<ToastController>("ToastController", m);
         s.toastText = toast.toastText = Label("toast", toast.transform);
         toast.toastText.gameObject.SetActive(false);
         s.sounds = Add<SoundsController>("SoundsController", m);
         s.sounds.mixer = audioMixer;
-        var ids = (SoundsController.SOUND_IDS[])Enum.GetValues(typeof(SoundsController.SOUND_IDS));
-        s.sounds.GameSounds = ids.Select(id => new SoundsController.GameSound { id = id, Clip = Add<AudioSource>(id.ToString(), s.sounds.transform) }).ToArray();
+        // Entry i has id i, up to 175: Level plays 83, 160 and 175 by index, ClockMath reads 77 (ART_CLOCK).
+        s.sounds.GameSounds = Enumerable.Range(0, 176).Select(i => new SoundsController.GameSound { id = (SoundsController.SOUND_IDS)i, Clip = Add<AudioSource>(((SoundsController.SOUND_IDS)i).ToString(), s.sounds.transform) }).ToArray();
         s.music = MusicControllerObject("MusicController", m, true, audioMixer);
         s.musicTwo = MusicControllerObject("MusicControllerTwo", m, false, audioMixer);
 
@@ -410,8 +413,11 @@ public static class Scenes
         // The sound prompt.
         GameObject prompt = Obj("TurnOnSound", c);
         s.turnOnSound = prompt.AddComponent<TurnOnSound>();
-        s.turnOnSound.background = prompt.AddComponent<Image>();
         Fill(s.turnOnSound, prompt.transform);
+        s.turnOnSound.background.gameObject.SetActive(false);
+        // Checked by the touch that starts a level and when a next level is revealed.
+        s.startScreen.transform.Find("Play").GetComponent<Button>().onClick.AddPersistentListener(s.turnOnSound.CheckSound);
+        loader.onFadeOut.AddPersistentListener(s.turnOnSound.CheckSound);
 
         // The help arrow.
         GameObject arrowHolder = Obj("ArrowToHelp", c);
@@ -432,7 +438,7 @@ public static class Scenes
         Fill(s.timer, timerObj.transform);
 
         // Save and load: four panels of slots.
-        GameObject slots = Obj("SaveLoadSlots", c, false);
+        GameObject slots = Obj("SaveLoadSlots", c);
         s.loadingScreen = slots.AddComponent<LoadingScreenHelper>();
         s.loadingScreen.saveSlotsStartSettings = SlotPanel("saveStart", slots.transform);
         s.loadingScreen.loadSlotsStartSettings = SlotPanel("loadStart", slots.transform);
@@ -444,7 +450,7 @@ public static class Scenes
 
     static SaveLoadSlot[] SlotPanel(string name, Transform parent)
     {
-        GameObject panel = Obj(name, parent);
+        GameObject panel = Obj(name, parent, false);
         GameObject dialogs = Obj("dialogs", panel.transform);
         var result = new SaveLoadSlot[3];
         for (int i = 0; i < result.Length; i++)
