@@ -234,13 +234,14 @@ public static class Scenes
         Add<VideoController>("VideoController", m);
         Add<GeoLocationHelper>("GeoLocationHelper", m);
         Add<RasporedNivoa>("RasporedNivoa", m);
+        Add<VolumeManager>("VolumeManager", m);
         ToastController toast = Add<ToastController>("ToastController", m);
         s.toastText = toast.toastText = Label("toast", toast.transform);
         toast.toastText.gameObject.SetActive(false);
         s.sounds = Add<SoundsController>("SoundsController", m);
         s.sounds.mixer = audioMixer;
-        var ids = (SoundsController.SOUND_IDS[])Enum.GetValues(typeof(SoundsController.SOUND_IDS));
-        s.sounds.GameSounds = ids.Select(id => new SoundsController.GameSound { id = id, Clip = Add<AudioSource>(id.ToString(), s.sounds.transform) }).ToArray();
+        // Entry i has id i, up to 175: Level plays 83, 160 and 175 by index, ClockMath reads 77 (ART_CLOCK).
+        s.sounds.GameSounds = Enumerable.Range(0, 176).Select(i => new SoundsController.GameSound { id = (SoundsController.SOUND_IDS)i, Clip = Add<AudioSource>(((SoundsController.SOUND_IDS)i).ToString(), s.sounds.transform) }).ToArray();
         s.music = MusicControllerObject("MusicController", m, true, audioMixer);
         s.musicTwo = MusicControllerObject("MusicControllerTwo", m, false, audioMixer);
 
@@ -435,8 +436,11 @@ public static class Scenes
         // The sound prompt.
         GameObject prompt = Obj("TurnOnSound", c);
         s.turnOnSound = prompt.AddComponent<TurnOnSound>();
-        s.turnOnSound.background = prompt.AddComponent<Image>();
         Fill(s.turnOnSound, prompt.transform);
+        s.turnOnSound.background.gameObject.SetActive(false);
+        // Checked by the touch that starts a level and when a next level is revealed.
+        s.startScreen.transform.Find("Play").GetComponent<Button>().onClick.AddPersistentListener(s.turnOnSound.CheckSound);
+        loader.onFadeOut.AddPersistentListener(s.turnOnSound.CheckSound);
 
         // The help arrow.
         GameObject arrowHolder = Obj("ArrowToHelp", c);
