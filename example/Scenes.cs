@@ -245,6 +245,7 @@ public static class Scenes
         touch.touchCamera = touchCam;
         touch.cameraZoomSpeed = 5f;
         s.camera.AddComponent<SetCameraFieldOfView>().touchCamera = touchCam;
+        s.camera.AddComponent<ascpectTest>();
         s.rooms = Obj("Rooms", null);
 
         BuildUI(s);
