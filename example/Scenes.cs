@@ -360,7 +360,8 @@ public static class Scenes
         ppc.currentLevel = Label("currentLevel", ss);
         ppc.currentLevel.gameObject.AddComponent<LocalizedText>().xmlTag = "level";
         ppc.playButtonMainText = Obj("playButtonText", ss).transform;
-        Btn("Play", ss, () => s.startScreen.SetActive(false), () => s.levelUI.SetActive(true), lc.CheckLvlStarted);
+        Btn("Play", ss, () => s.startScreen.SetActive(false), () => s.levelUI.SetActive(true), lc.CheckLvlStarted)
+            .onClick.AddPersistentListener((UnityAction<bool>)s.camera.GetComponent<TouchController>().SetZoomEnabled, true);
         // The title logo of the saved language: one sprite per language index, the main image and
         // two child images (child 0 for Spanish and Portuguese, child 1 for Arabic).
         GameObject title = Obj("TitleLogo", ss);

@@ -135,7 +135,7 @@ public class LoadNextLevel : MonoBehaviour
 
     }
 
-    private void onDisable()
+    private void OnDisable()
     {
         TouchController.zoomEnabled = true;
     }

@@ -107,7 +107,6 @@ public class Issue9Tests
 	{
 		Transform cam = Play().camera.transform;
 		Input.mousePosition = new Vector3(540, 960, 0);
-		Level.instance.SetZoom(true);
 		// While a mini-game of the background is open (its Animator's "Front"), scrolling does nothing.
 		BackgroundController bc = Add<BackgroundController>("background");
 		bc.miniGames = new[] { Add<Animator>("miniGame").gameObject };
