@@ -212,6 +212,8 @@ public static class Scenes
         s.mixer = audioMixer;
 
         // Services that live across scenes, first so the others find them awake.
+        // The key list is read first, so the keys the other services write at their start are tracked.
+        s.saveLoad = Obj("SaveLoadControll", null).AddComponent<SaveLoadControll>();
         s.communication = Obj("CommunicationController", null).AddComponent<CommunicationController>();
         GameObject commFields = Obj("Fields", s.communication.transform);
         s.communication.giftScreenOnStart = Obj("GiftScreen", commFields.transform, false).AddComponent<OnStart>();
@@ -223,7 +225,6 @@ public static class Scenes
         for (int i = 0; i < 5; i++) Obj("part" + i, s.communication.AfterBuy.transform);
         for (int i = 0; i < 13; i++) { if (i == 4) Label("amount", s.communication.AfterBuy.transform.GetChild(3)); else Obj("item" + i, s.communication.AfterBuy.transform.GetChild(3)); }
         s.interstitial = Obj("InterstitialController", null).AddComponent<InterstitialController>();
-        s.saveLoad = Obj("SaveLoadControll", null).AddComponent<SaveLoadControll>();
 
         GameObject managers = Obj("Managers", null);
         Transform m = managers.transform;
