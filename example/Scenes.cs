@@ -52,12 +52,11 @@ public static class Scenes
     /// </summary>
     public static void Boot(string dataPath)
     {
+        // The last run's objects go first, while their saved data is still the one they write to.
         Engine.Reset();
         ResetGameStatics();
         Application.persistentDataPath = dataPath;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Time.timeScale = 1f;
-        Engine.Reset();
         SceneManager.Register(0, BuildLogo);
         SceneManager.Register(1, BuildGame);
         SceneManager.Register(2, BuildGame);
