@@ -387,7 +387,6 @@ public static class Scenes
         lc.pointsScreen = Obj("pointsScreen", win);
         lc.wellDoneScreen = Obj("wellDoneScreen", win);
         lc.winPoints = Obj("winPoints", win);
-        s.loadNextLevel = null;
         YouWinHelper youWin = s.youWinScreen.AddComponent<YouWinHelper>();
         youWin.freeHint = Obj("freeHint", win);
         youWin.continueBtn = Obj("continue", win, false);
