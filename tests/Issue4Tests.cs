@@ -315,7 +315,7 @@ public class Issue4Tests
     public void APauseAddsTheSecondsSinceTheStartToThePlayTime()
     {
         GameObject comm = Host.StartGame().communication.gameObject;
-        CommunicationController.startTimeInGame -= 65.4;
+        CommunicationController.startTimeInGame = (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds - 65.4;
         Engine.Send(comm, "OnApplicationPause", false);   // the engine's pause(false) at start-up keeps the start
         Engine.Send(comm, "OnApplicationPause", true);
         Assert.Equal(65, PlayerPrefs.GetInt("time_in_game"));
