@@ -26,7 +26,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal class InvokeItem { public MonoBehaviour owner; public string method; public float due, repeat; }
+        internal class InvokeItem { public MonoBehaviour owner; public string method; public float due; }
         internal static readonly List<InvokeItem> invokes = new List<InvokeItem>();
         static readonly List<(Object obj, float due)> destroys = new List<(Object, float)>();
         static readonly List<Behaviour> pendingStart = new List<Behaviour>();
@@ -85,8 +85,8 @@ namespace UnityEngine
             foreach (InvokeItem i in invokes.ToArray())
             {
                 if (!invokes.Contains(i) || Time.time < i.due - 1e-5f) continue;
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
-                if (i.repeat >= 0) i.due += Mathf.Max(i.repeat, 1e-4f); else invokes.Remove(i);
+                invokes.Remove(i);
+                if (i.owner.destroyed) continue;
                 Call(i.owner, i.method, true);
             }
             foreach (Coroutine c in coroutines.ToArray())
@@ -221,9 +221,9 @@ namespace UnityEngine
         }
 
         // ---- invoke ----
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new InvokeItem { owner = owner, method = method, due = Time.time + time, repeat = repeat });
+            invokes.Add(new InvokeItem { owner = owner, method = method, due = Time.time + time });
         }
 
         // ---- coroutines ----

@@ -46,7 +46,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { runtime.Add(call); }
-        public void RemoveListener(UnityAction call) { runtime.Remove(call); }
         public void Invoke() { InvokeAll(new object[0]); }
     }
 
@@ -54,7 +53,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { runtime.Remove(call); }
         public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
     }
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
         public void Play() { isPlaying = true; time = 0; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = true; }
-        public void PlayOneShot(AudioClip c) { isPlaying = true; }
     }
 
     public class Animator : Behaviour
@@ -33,10 +31,7 @@ namespace UnityEngine
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
     }
 
     public class Animation : Behaviour
@@ -46,7 +41,6 @@ namespace UnityEngine
         public bool Play() { lastPlayed = ""; return true; }
         public bool Play(string animation) { lastPlayed = animation; return true; }
         public void Stop() { lastPlayed = null; }
-        public bool IsPlaying(string name) { return lastPlayed == name; }
     }
 
     public class ParticleSystem : Component
@@ -67,7 +61,6 @@ namespace UnityEngine
         internal MinMaxGradient startColor = new MinMaxGradient(Color.white);
         internal bool loop = true;
         public bool isPlaying { get; private set; }
-        public bool isStopped { get { return !isPlaying; } }
         public MainModule main { get { return new MainModule(this); } }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
@@ -75,7 +68,6 @@ namespace UnityEngine
     }
 
     public class Sprite : Object { }
-    public class Texture : Object { }
     public class TextAsset : Object
     {
         public string text;
@@ -86,8 +78,9 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Material() { }
-        public Material(Material source) { color = source.color; name = source.name; }
     }
+
+    public class MeshRenderer : Renderer { }
 
     public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
 
@@ -95,7 +88,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public int sortingOrder;
     }
 
@@ -104,9 +96,7 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public SpriteMaskInteraction maskInteraction;
-        public bool flipX, flipY;
     }
-    public class MeshRenderer : Renderer { }
 }
 
 namespace UnityEngine.Audio

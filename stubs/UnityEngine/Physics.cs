@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) { return origin + direction * d; }
     }
 
     public struct RaycastHit
@@ -19,7 +18,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.GetComponent<Rigidbody>() : null; } }
     }
 
     public class Camera : Behaviour
@@ -44,16 +42,11 @@ namespace UnityEngine
         {
             return ViewportToWorldPoint(new Vector3((p.x - rect.x * Screen.width) / PixelWidth, (p.y - rect.y * Screen.height) / PixelHeight, p.z));
         }
-        public Vector3 WorldToViewportPoint(Vector3 w)
+        public Vector3 WorldToScreenPoint(Vector3 w)
         {
             Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
             float halfH = l.z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f), halfW = halfH * aspect;
-            return new Vector3((l.x / halfW + 1f) / 2f, (l.y / halfH + 1f) / 2f, l.z);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            Vector3 v = WorldToViewportPoint(w);
-            return new Vector3(v.x * PixelWidth + rect.x * Screen.width, v.y * PixelHeight + rect.y * Screen.height, v.z);
+            return new Vector3((l.x / halfW + 1f) / 2f * PixelWidth + rect.x * Screen.width, (l.y / halfH + 1f) / 2f * PixelHeight + rect.y * Screen.height, l.z);
         }
         public Ray ScreenPointToRay(Vector3 p)
         {
@@ -66,7 +59,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         internal virtual bool Raycast(Ray ray, out float distance) { distance = 0; return false; }
     }
 
@@ -93,9 +85,6 @@ namespace UnityEngine
             return true;
         }
     }
-    public class SphereCollider : Collider { public float radius = 0.5f; }
-    public class CapsuleCollider : Collider { }
-    public class MeshCollider : Collider { }
 
     public class Collision
     {
@@ -114,8 +103,8 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
-        public float mass = 1f, drag, angularDrag = 0.05f;
+        public Vector3 velocity;
+        public float mass = 1f;
         public bool isKinematic, useGravity = true;
         public RigidbodyConstraints constraints;
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -132,7 +121,8 @@ namespace UnityEngine
         }
     }
 
-    public class ConstantForce : Behaviour { public Vector3 force, relativeForce; }
+
+    public class ConstantForce : Behaviour { }
 
     public static class Physics
     {

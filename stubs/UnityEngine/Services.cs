@@ -66,9 +66,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int b) { return buttons[b]; }
         public static bool GetMouseButtonDown(int b) { return down[b]; }
         public static bool GetMouseButtonUp(int b) { return up[b]; }
-        public static bool GetKey(KeyCode k) { return keys.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return keysUp.Contains(k); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
         public static float GetAxisRaw(string name) { float v = GetAxis(name); return v > 0 ? 1f : v < 0 ? -1f : 0f; }
 
@@ -76,7 +74,7 @@ namespace UnityEngine
         {
             Array.Clear(down, 0, 3); Array.Clear(up, 0, 3);
             keysDown.Clear(); keysUp.Clear(); anyKeyDown = false;
-            mouseScrollDelta = Vector2.zero;
+            mouseScrollDelta = default(Vector2);
         }
         internal static void Reset()
         {
@@ -179,7 +177,6 @@ namespace UnityEngine
         public static void Register(string name, Object asset) { assets[name] = asset; }
         internal static void Clear() { assets.Clear(); }
         public static Object Load(string path, Type type) { return assets.TryGetValue(path, out Object o) && type.IsInstanceOfType(o) ? o : null; }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
     }
 
@@ -188,7 +185,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
     public abstract class CustomYieldInstruction { public abstract bool keepWaiting { get; } }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
