@@ -173,8 +173,12 @@ public static class Scenes
             root.tag = "level";
             Level level = root.AddComponent<Level>();
             level.id = id;
-            // Child 0: the level background behind its mini-games.
-            Obj("background", root.transform).AddComponent<BackgroundController>();
+            // Child 0: the level background behind its mini-games, just behind the z=8 plane of the
+            // level's objects, where a tap on the level lands.
+            GameObject background = Obj("background", root.transform);
+            background.AddComponent<BackgroundController>();
+            background.transform.localPosition = new Vector3(0, 0, 10);
+            background.AddComponent<BoxCollider>().size = new Vector3(20, 20, 0.1f);
             level.room = roomNames[id % roomNames.Length];
             level.tezina = 5;
             level.points = 1000;
@@ -197,7 +201,6 @@ public static class Scenes
             }
             hint.bc = Obj("closeHint", root.transform).AddComponent<Button>().gameObject.AddComponent<BackButton>();
             hint.doAtTheStart.AddPersistentListener((UnityAction)level.CheckLvlStarted);
-            root.AddComponent<BoxCollider>().size = new Vector3(20, 20, 0.1f);
             return root;
         }
     }
@@ -249,7 +252,8 @@ public static class Scenes
         s.camera = Obj("Main Camera", null);
         s.camera.tag = "MainCamera";
         s.camera.AddComponent<Camera>();
-        s.touchCamera = Obj("TouchCamera", s.camera.transform);
+        // Beside the main camera, not under it: the pan measures a drag with it while TouchController moves the main one.
+        s.touchCamera = Obj("TouchCamera", null);
         Camera touchCam = s.touchCamera.AddComponent<Camera>();
         s.levelController = s.camera.AddComponent<LevelController>();
         s.levelController.enabled = false;

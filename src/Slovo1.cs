@@ -125,21 +125,11 @@ public class Slovo1 : MonoBehaviour {
             // A fixed factor of 0.13 per frame closes the distance geometrically, so the exact
             // equality relies on Vector3's approximate == to end the glide.
             transform.position = Vector3.Lerp(transform.position, lerpPosition, 0.13f);
-            if(transform.position == lerpPosition)
+            // A piece gliding back stops at its start, unmasked; only MoveToPosition masks a piece
+            // and sends it on to finishPosition.
+            if (transform.position == lerpPosition)
             {
-                if(transform.GetComponent<SpriteRenderer>() != null &&
-                    transform.GetComponent<Slovo1>() != null)
-                {
-                    transform.GetComponent<SpriteRenderer>().maskInteraction = SpriteMaskInteraction.VisibleInsideMask;
-
-                    // Once arrived, the target is moved to finishPosition in the parent's space,
-                    // so the glide goes on a second time unless the two points match.
-                    transform.GetComponent<Slovo1>().lerpPosition = transform.parent.TransformPoint(transform.GetComponent<Slovo1>().finishPosition);
-                }
-                if (transform.position == lerpPosition)
-                {
-                    lerpToPosition = false;
-                }
+                lerpToPosition = false;
             }
         }
 

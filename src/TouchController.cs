@@ -163,6 +163,9 @@ public class TouchController : MonoBehaviour
 			else if (Input.GetMouseButtonUp (0) && pressed != null && !LevelController.instance.LevelUIDialogs.activeSelf)
 			{
 				oldPosition = Vector3.zero;
+				// A tap on the level's background moves a showing tutorial on to its next dialog.
+				if (IsPressedOnBackground ())
+					Tutorial.clickOnBackground = true;
 
 				if(pressed.GetComponent<ObjectClickEvents>() != null)
 				{

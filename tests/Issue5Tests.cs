@@ -337,12 +337,16 @@ public class Issue5Tests
         Engine.RunFrames(2);
         Assert.Equal(new[] { true, false, false }, dialogs.Select(d => d.activeSelf));
         Assert.True(overlay.activeSelf);
+        // Taps on the middle of the screen, where the level's background is.
+        Input.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         for (int i = 1; i <= 3; i++)
         {
             Wait(0.3f);
-            Tutorial.clickOnBackground = true;
+            Input.SetMouseButton(0, true);
             Engine.RunFrames(1);
-            if (i < 3) Assert.True(dialogs[i].activeSelf);
+            Input.SetMouseButton(0, false);
+            Engine.RunFrames(1);
+            if (i < 3) Assert.Equal(Enumerable.Range(0, 3).Select(k => k <= i), dialogs.Select(d => d.activeSelf));
         }
         Assert.Equal(1, finished);
         Assert.False(t.activeSelf);

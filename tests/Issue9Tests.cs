@@ -151,8 +151,15 @@ public class Issue9Tests
 		for (int x = 600; x < 2000; x += 100)
 		{
 			Engine.Frame();
+			if (x == 700)
+			{
+				// A drag held still keeps the camera where the drag put it.
+				Vector3 held = cam.position;
+				Engine.RunFrames(5);
+				Near(held, cam.position);
+				Assert.InRange(cam.position.x, -2f, -0.5f);
+			}
 			Input.mousePosition = new Vector3(x, 900, 0);
-			if (x == 700) Assert.InRange(cam.position.x, -2f, -0.5f);
 		}
 		Assert.Equal(left, Cam.ViewportToWorldPoint(new Vector3(0, 0, 8 - z)).x, 3);
 		Assert.Equal(z, cam.position.z);
@@ -454,10 +461,25 @@ public class Issue9Tests
 		Engine.RunSeconds(1f);
 		Near(grcka.transform.position, sl[0].transform.position);
 		Assert.True(!sl[0].GetComponent<Collider>().enabled && sl[0].GetComponent<SpriteRenderer>().maskInteraction == SpriteMaskInteraction.VisibleInsideMask);
+		// A wrong box sends both letters back, and a letter released away from the boxes goes back too:
+		// each stops at its start, unmasked.
+		void Back(params Slovo1[] xs)
+		{
+			Engine.RunSeconds(2f);
+			foreach (Slovo1 x in xs)
+			{
+				Near(new Vector3(x.kutija, -4, 8), x.transform.position);
+				Assert.True(x.GetComponent<Collider>().enabled && x.GetComponent<SpriteRenderer>().maskInteraction == SpriteMaskInteraction.None);
+			}
+		}
 		Drop(sl[1], grcka);
-		Engine.RunFrames(3);
-		Assert.True(sl[0].GetComponent<Collider>().enabled && sl[0].GetComponent<SpriteRenderer>().maskInteraction == SpriteMaskInteraction.None);
+		Back(sl);
 		Engine.Send(sl[1].gameObject, "OnTriggerExit", grcka);
+		sl[1].Pressed();
+		Mouse(0, 2);
+		sl[1].Move();
+		sl[1].Relesed();
+		Back(sl[1]);
 		Drop(sl[0], grcka);
 		Drop(sl[1], rim);
 		Assert.Equal(1, done);
