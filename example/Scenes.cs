@@ -150,6 +150,8 @@ public static class Scenes
         language.gameObject.AddComponent<OnStart>().onEnable.AddPersistentListener((UnityAction)language.SetLanguage);
         // The first scene's receiver of the store's callbacks.
         Obj("CommunicationController", null).AddComponent<CommunicationControllerPrvaScena>();
+        // Logs in to PlayFab when the game starts.
+        Obj("PlayFabLogin", null).AddComponent<PlayFabLogin>();
     }
 
     // ---- scene 3: the loading screen between a load and the game ----
@@ -482,6 +484,8 @@ public static class Scenes
         s.loadingScreen.loadSlotsStartSettings = SlotPanel("loadStart", slots.transform, false);
         s.loadingScreen.saveSlotsLevelSettings = SlotPanel("saveLevel", slots.transform, true);
         s.loadingScreen.loadSlotsLevelSettings = SlotPanel("loadLevel", slots.transform, false);
+        // The slots show the saved files (a fresh install: all empty) once the scene starts.
+        slots.AddComponent<OnStart>().onEnable.AddPersistentListener(() => SaveLoadControll.control.PodesiLoadSaveEkranNaPocetku(0));
 
         s.startScreen.SetActive(true);
     }
@@ -503,6 +507,11 @@ public static class Scenes
             sl.id = i + 1;
             Fill(sl, dialogs.transform);
             foreach (GameObject d in new[] { sl.progressSyncDialog, sl.overwriteDialog, sl.successfullySavedDialog, sl.loadConfirmDialog }) d.SetActive(false);
+            // The dialogs' buttons: overwrite waits for the save it starts, "no" closes the dialog, load loads the slot.
+            sl.overwriteBtn.onClick.AddPersistentListener((UnityAction<bool>)sl.SetWaitforSuccessfulSave, true);
+            sl.overwriteBtn.onClick.AddPersistentListener(Game.communication.SaveOnGPService);
+            sl.overwriteBtnNO.onClick.AddPersistentListener((UnityAction<bool>)sl.overwriteDialog.SetActive, false);
+            sl.loadBtn.onClick.AddPersistentListener(Game.communication.LoadFromGPService);
             result[i] = sl;
         }
         return result;
@@ -510,13 +519,16 @@ public static class Scenes
 
     static void BuildShop(GameScene s, Transform c)
     {
-        // Two shops (start screen and level UI), each with a coin tab whose offers CoinHelper lays out:
-        // the offers' content -> viewport -> scroll view (ScrollRect) -> tab -> shop (child 15: video).
+        // Two shops (start screen and level UI), their children in the order PlayerPrefsController and
+        // ShopLevelHelper read them: 0-2 the small tabs, 9-11 the main tabs, 12-14 the coins, hints and
+        // skips panels, 15 the video. CoinHelper lays out the coins panel's offers:
+        // the offers' content -> viewport -> scroll view (ScrollRect) -> coins panel -> shop.
+        string[] shopChildren = { "tab1", "tab2", "tab3", "shop3", "shop4", "shop5", "shop6", "shop7", "shop8", "mainTab1", "mainTab2", "mainTab3", "coins", "hints", "skips", "video" };
         CoinHelper MakeShop(string name, out GameObject shop)
         {
             shop = Obj(name, c, false);
-            GameObject tab = Obj("coinsTab", shop.transform);
-            for (int i = 1; i < 16; i++) Obj("shop" + i, shop.transform, i != 15);
+            for (int i = 0; i < 16; i++) Obj(shopChildren[i], shop.transform, i != 15);
+            GameObject tab = shop.transform.GetChild(12).gameObject;
             GameObject scroll = Obj("Scroll", tab.transform);
             scroll.AddComponent<ScrollRect>();
             GameObject content = Obj("Offers", Obj("Viewport", scroll.transform).transform, false);
@@ -536,7 +548,7 @@ public static class Scenes
         ppc.regularShop = s.shop;
         // A hint's buy button (item 5): the checkmark, then the purchase.
         onPressButton press = null;
-        Button buy = Btn("BuyHint", s.levelShop.transform.GetChild(2), () => press.CheckBuy(200), () => ppc.BuyFromShop(5));
+        Button buy = Btn("BuyHint", s.levelShop.transform.GetChild(13), () => press.CheckBuy(200), () => ppc.BuyFromShop(5));
         press = buy.gameObject.AddComponent<onPressButton>();
         press.checkmark = Obj("checkmark", buy.transform);
         press.checkmark.AddComponent<Animator>();
@@ -555,8 +567,12 @@ public static class Scenes
         so.coinsImg = offerScreen.AddComponent<Image>();
         foreach (GameObject g in new[] { so.doubleCoins, so.special_3000, so.special_20000 }) g.SetActive(false);
 
-        GameObject tabs = Obj("ShopLevelHelper", c);
-        Fill(tabs.AddComponent<ShopLevelHelper>(), tabs.transform);
+        // The level shop's own tabs and panels.
+        ShopLevelHelper tabs = Add<ShopLevelHelper>("ShopLevelHelper", c);
+        GameObject[] levelShopChildren = s.levelShop.transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
+        tabs.tab_1 = levelShopChildren[0]; tabs.tab_2 = levelShopChildren[1]; tabs.tab_3 = levelShopChildren[2];
+        tabs.glavni_tab_1 = levelShopChildren[9]; tabs.glavni_tab_2 = levelShopChildren[10]; tabs.glavni_tab_3 = levelShopChildren[11];
+        tabs.coins = levelShopChildren[12]; tabs.hints = levelShopChildren[13]; tabs.skips = levelShopChildren[14];
 
         GameObject steamObj = Obj("SteamScript", c);
         s.steam = steamObj.AddComponent<SteamScript>();

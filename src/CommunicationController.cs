@@ -863,12 +863,14 @@ public class CommunicationController : MonoBehaviour
 
     public void LoadFromGPService()
     {
-
+        SaveLoadControll.control.LoadGame(slotID);
     }
 
     public void SaveOnGPService()
     {
         Debug.Log("SAVE GAME!");
+        SaveLoadControll.control.SaveGame(slotID);
+        SaveLoadSlot.currentSaveSlot.WaitForSuccessfulSave();
     }
 
     public void SnimiFajloveSaClauda()

@@ -186,26 +186,42 @@ public class Issue8SaveLoadTests
     // ---- 5. SaveLoadSlot ----
 
     [Fact]
-    public void SaveOnAnEmptySlotWaitsForTheSaveAndShowsSuccessOnce()
+    public void FromAFreshInstallASlotSavesOverwritesAndLoadsThroughItsButtons()
     {
         GameScene g = Host.StartGame();
-        SaveLoadControll.control.PodesiLoadSaveEkranNaPocetku(0);
-        SaveLoadSlot slot = g.loadingScreen.saveSlotsStartSettings[1];
-        slot.closeBtn.interactable = false;
+        SaveLoadSlot save = g.loadingScreen.saveSlotsStartSettings[0], load = g.loadingScreen.loadSlotsStartSettings[0];
+        void Press(Component c) { c.GetComponent<Button>().onClick.Invoke(); }
+        Assert.True(Empty(save) && Empty(load));
+        Press(save);
+        Assert.True(save.successfullySavedDialog.activeSelf);
+        Assert.False(Empty(save) || Empty(load));
 
-        slot.GetComponent<Button>().onClick.Invoke();
-        Assert.Equal(2, CommunicationController.slotID);
-        Assert.Same(slot, SaveLoadSlot.currentSaveSlot);
-        Assert.False(slot.overwriteDialog.activeSelf);
+        g.playerPrefsController.CoinsPlus(100);
+        Press(save);
+        Press(save.overwriteBtnNO);
+        Assert.False(save.overwriteDialog.activeSelf);
+        Press(save);
+        Assert.True(save.overwriteDialog.activeSelf);
+        Press(save.overwriteBtn);
+        Assert.False(save.overwriteDialog.activeSelf);
 
-        SaveLoadControll.control.SaveGame(CommunicationController.slotID);
-        Assert.False(Empty(slot));
-        slot.WaitForSuccessfulSave();
-        Assert.True(slot.successfullySavedDialog.activeSelf);
-        Assert.True(slot.closeBtn.interactable);
-        slot.successfullySavedDialog.SetActive(false);
-        slot.WaitForSuccessfulSave();
-        Assert.False(slot.successfullySavedDialog.activeSelf);
+        // The first level played to its win: progress 1 and 30 more coins.
+        Press(g.startScreen.transform.Find("Play"));
+        Engine.RunSeconds(1f);
+        Level.instance.FinishLevel();
+        Engine.RunSeconds(2f);
+        Press(Level.instance.toNextLvl.transform);
+        Assert.Equal(630, PlayerPrefsX.GetLong("coins"));
+        Assert.Equal(1, PlayerPrefs.GetInt("progress"));
+
+        Press(load);
+        Assert.True(load.loadConfirmDialog.activeSelf);
+        Press(load.loadBtn);
+        Engine.RunSeconds(1f);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(600, PlayerPrefsX.GetLong("coins"));
+        Assert.Equal(0, PlayerPrefs.GetInt("progress"));
+        Assert.Equal("600", Scenes.Game.coinsText.text);
     }
 
     [Fact]
@@ -231,7 +247,6 @@ public class Issue8SaveLoadTests
     {
         GameScene g = Host.StartGame();
         if (full) SaveLoadControll.control.SaveGame(3);
-        else SaveLoadControll.control.PodesiLoadSaveEkranNaPocetku(0);
         CommunicationController.slotID = 0;
         SaveLoadSlot slot = g.loadingScreen.loadSlotsStartSettings[2];
 
