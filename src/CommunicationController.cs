@@ -942,6 +942,7 @@ public class CommunicationController : MonoBehaviour
             noConnectionScreen.SetActive(true);
             return;
         }
+        Application.OpenURL(para);
     }
 
     public void MuteSound(string x)

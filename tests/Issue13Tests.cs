@@ -38,13 +38,16 @@ public class Issue13Tests : System.IDisposable
         Assert.Equal("https://games.example/", Application.lastOpenedURL);
         c.VisitGamePage();
         Assert.Equal("https://www.facebook.com/example-games-page/", Application.lastOpenedURL);
+        AppsController apps = new GameObject("Apps").AddComponent<AppsController>();
+        apps.Snake();
+        Assert.Equal("https://store.example/apps/hangman", Application.lastOpenedURL);
 
         Application.lastOpenedURL = null;
         Application.internetReachability = NetworkReachability.NotReachable;
         c.MoreApps();
         Assert.True(c.noConnectionScreen.activeSelf);
         c.noConnectionScreen.SetActive(false);
-        new GameObject("Apps").AddComponent<AppsController>().Snake();
+        apps.Snake();
         Assert.True(c.noConnectionScreen.activeSelf);
         Assert.Null(Application.lastOpenedURL);
     }
