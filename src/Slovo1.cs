@@ -127,7 +127,7 @@ public class Slovo1 : MonoBehaviour {
             transform.position = Vector3.Lerp(transform.position, lerpPosition, 0.13f);
             // A piece gliding back stops at its start, unmasked; only MoveToPosition masks a piece
             // and sends it on to finishPosition.
-            if (transform.position == lerpPosition)
+            if(transform.position == lerpPosition)
             {
                 lerpToPosition = false;
             }
