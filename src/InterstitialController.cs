@@ -80,6 +80,7 @@ public class InterstitialController : MonoBehaviour
     public void InterstitialClosed()
     {
         timeWhenLastInterstitialWasClosed = DateTime.Now;
+        ResetLastInvokeType();
     }
 
     public void InterstitialOpened()
@@ -90,6 +91,7 @@ public class InterstitialController : MonoBehaviour
     public void InterstitialNoFill()
     {
         StopSafeSwitch();
+        ResetLastInvokeType();
     }
 
     private void ResetLastInvokeType()

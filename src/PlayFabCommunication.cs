@@ -20,12 +20,11 @@ public class PlayFabCommunication : MonoBehaviour
             result =>
             {
                 Debug.Log("Got the following titleData:");
+                if (result.Data != null)
                 foreach (var eachData in result.Data)
                 {
                     Debug.Log(eachData.Key + ": " + eachData.Value);
                 }
-                // The foreach above dereferences Data, so this null check is reached only when
-                // Data is non-null.
                 if (result.Data == null || !result.Data.ContainsKey("test"))
                     Debug.Log("No versionKey");
             },

@@ -37,6 +37,7 @@ public class PlayFabLogin : MonoBehaviour
         PlayFabClientAPI.GetTitleData(request,
             result => {
                 Debug.Log("Got the following titleData:");
+                if (result.Data != null)
                 foreach (var eachData in result.Data)
                 {
                     Debug.Log(eachData.Key + ": " + eachData.Value);

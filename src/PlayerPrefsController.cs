@@ -256,11 +256,14 @@ public class PlayerPrefsController : MonoBehaviour
 
         // The new array is all zeros, not -1. SumOfPoints still gives 0 because only positive
         // values are added.
-        PlayerPrefsX.SetIntArray("points", new int[RasporedNivoa.instance.ukupnoNivoa]);
+        pointsArray = new int[RasporedNivoa.instance.ukupnoNivoa];
+        PlayerPrefsX.SetIntArray("points", pointsArray);
+        numOfPointsField.text = SumOfPoints().ToString();
     }
     public void ResetProgress()
     {
-        PlayerPrefs.SetInt("progress", 0);
+        levelDone = 0;
+        PlayerPrefs.SetInt("progress", levelDone);
     }
     public void UpdatePointsAndProgress(int index, float value, int coinsWon)
     {

@@ -1,6 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
 using System.IO;
 using UnityEngine.SceneManagement;
 
@@ -56,6 +58,27 @@ public class SaveLoadControll : MonoBehaviour {
 		public List<string> kljuceviFloat = new List<string>();
 		public List<float> vrednostiFloat = new List<float>();
 
+	}
+
+
+	// Save data also comes from the cloud and from files: only the types of PlayerPrefsData are read
+	// back, whatever else the bytes name.
+	class PlayerPrefsDataBinder : SerializationBinder
+	{
+		static readonly Dictionary<string, Type> dozvoljeniTipovi = new Dictionary<string, Type> {
+			{ "SaveLoadControll+PlayerPrefsData", typeof(PlayerPrefsData) },
+			{ "System.Collections.Generic.List`1[[System.String]]", typeof(List<string>) },
+			{ "System.Collections.Generic.List`1[[System.Int32]]", typeof(List<int>) },
+			{ "System.Collections.Generic.List`1[[System.Single]]", typeof(List<float>) }
+		};
+
+		public override Type BindToType(string assemblyName, string typeName){
+			Type tip;
+			if(dozvoljeniTipovi.TryGetValue(Regex.Replace(typeName, @", [^\]]*", ""), out tip)){
+				return tip;
+			}
+			throw new SerializationException("SAVE_LOAD: " + typeName + " is not save data");
+		}
 	}
 
 
@@ -273,11 +296,13 @@ public class SaveLoadControll : MonoBehaviour {
 			string filepath = Application.persistentDataPath + "/" + steamID +"/playerInfo"+brojka+".dat";
 
 			BinaryFormatter bf = new BinaryFormatter ();
+			bf.Binder = new PlayerPrefsDataBinder ();
 			FileStream file = File.Open (Application.persistentDataPath + "/" + steamID +"/playerInfo"+brojka+".dat", FileMode.Open);
 			loadovani_podaci = new PlayerPrefsData ();
 
 
-			loadovani_podaci = (PlayerPrefsData)bf.Deserialize(file);
+			try{
+				loadovani_podaci = (PlayerPrefsData)bf.Deserialize(file);
 
 
 
@@ -285,7 +310,9 @@ public class SaveLoadControll : MonoBehaviour {
 
 
 
-			file.Close ();
+			}finally{
+				file.Close ();
+			}
 
 
 
@@ -337,6 +364,7 @@ public class SaveLoadControll : MonoBehaviour {
 	public void SetPlayerData(byte[] array){
 
 		BinaryFormatter bf = new BinaryFormatter ();
+		bf.Binder = new PlayerPrefsDataBinder ();
 		Stream stream = new MemoryStream ();
 		stream.Write (array, 0, array.Length);
 		stream.Seek(0, SeekOrigin.Begin);
@@ -477,6 +505,7 @@ public class SaveLoadControll : MonoBehaviour {
 		for(int i=1;i<=10;i++){
 			if(File.Exists(Application.persistentDataPath + "/" + steamID +"/playerInfo"+i+".dat")){
 				listica.Add(""+i);
+				brojSacuvanih++;
 			}
 		}
 

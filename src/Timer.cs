@@ -76,7 +76,7 @@ public class Timer : MonoBehaviour
         }
         else
         {
-            spin.SetActive(false);
+            spin.SetActive(true);
             moreRewards.SetActive(false);
             showTimeLeft = false;
         }
@@ -105,7 +105,7 @@ public class Timer : MonoBehaviour
 
                 if (timeStart >= timeEnd)
                 {
-                    spin.SetActive(false);
+                    spin.SetActive(true);
                     spin.GetComponentInChildren<Button>().interactable = true;
                     moreRewards.SetActive(false);
                     showTimeLeft = false;
@@ -134,14 +134,14 @@ public class Timer : MonoBehaviour
             }
         }
         else {
-            // While paused, time stays at zero because Update only advances it in the foreground,
-            // so this usually adds nothing.
-            timeStart += time;
+            // The wall clock gives the time spent away; the seconds counted in the foreground are
+            // already in timeStart.
+            timeStart = (long)(System.DateTime.UtcNow - epochStart).TotalSeconds;
             time = 0;
             PlayerPrefsX.SetLong("timeStart", timeStart);
             if (timeStart >= timeEnd)
             {
-                spin.SetActive(false);
+                spin.SetActive(true);
                 moreRewards.SetActive(false);
                 showTimeLeft = false;
             }

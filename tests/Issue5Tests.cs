@@ -151,6 +151,24 @@ public class Issue5Tests
     }
 
     [Fact]
+    public void AResetOfProgressAndScoreHoldsWhenTheNextLevelIsWonOrSkipped()
+    {
+        var g = Play(3);
+        g.playerPrefsController.ResetProgress();
+        g.levelController.PreviousLevel();
+        Engine.RunFrames(1);
+        Level.instance.FinishLevel();
+        Level.instance.ToYouWinScreen();
+        Assert.Equal(3, PlayerPrefs.GetInt("progress"));
+        g.playerPrefsController.ResetScore();
+        Assert.Equal("0", g.pointsText.text);
+        g.levelController.PreviousLevel();
+        Engine.RunFrames(1);
+        g.levelUI.transform.Find("useSkipBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(new int[10], PlayerPrefsX.GetIntArray("points").Take(10));
+    }
+
+    [Fact]
     public void RestartLevelReplacesTheRoomWithAFreshCopy()
     {
         var g = Play(5);

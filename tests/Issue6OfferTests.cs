@@ -132,8 +132,10 @@ public class Issue6OfferTests
     public void FreeSpinCountsDownFromStartCounting()
     {
         GameScene g = Host.StartGame();
+        Assert.True(g.timer.spin.activeSelf);
         g.timer.notification.GetComponent<NotifHelper>().badge.SetActive(true);
         g.timer.StartCounting();
+        Assert.False(g.timer.spin.activeSelf);
         Assert.InRange(PlayerPrefsX.GetLong("timeEnd") - Now, 6 * 3600 - 5, 6 * 3600);
         Assert.False(g.timer.notification.GetComponent<NotifHelper>().badge.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("notifSpin"));
@@ -153,6 +155,25 @@ public class Issue6OfferTests
         Assert.False(spin.interactable);
         Engine.RunSeconds(1.5f);
         Assert.True(spin.interactable);
+        Assert.True(g.timer.spin.activeSelf);
+    }
+
+    [Fact]
+    public void AResumeCountsTheTimeAwayOnceAndShowsTheSpinWhenTheWaitRanOut()
+    {
+        GameScene g = Host.StartGame();
+        g.timer.StartCounting();
+        Engine.RunSeconds(3.1f);
+        Engine.Send(g.timer.gameObject, "OnApplicationPause", true);
+        Engine.Send(g.timer.gameObject, "OnApplicationPause", false);
+        Assert.InRange(PlayerPrefsX.GetLong("timeEnd") - PlayerPrefsX.GetLong("timeStart"), 6 * 3600 - 4, 6 * 3600);
+
+        g.timer.hoursBetweenSpins = 1 / 3600.0;
+        g.timer.StartCounting();
+        Engine.Send(g.timer.gameObject, "OnApplicationPause", true);
+        System.Threading.Thread.Sleep(1100);
+        Engine.Send(g.timer.gameObject, "OnApplicationPause", false);
+        Assert.True(g.timer.spin.activeSelf);
     }
 
     // ---- job 6: interstitials ----
@@ -162,7 +183,7 @@ public class Issue6OfferTests
     }
 
     [Fact]
-    public void InterstitialIsRequestedOncePerLocationAndTheWatchdogEndsIt()
+    public void InterstitialIsRequestedOncePerLocationUntilTheWatchdogEndsIt()
     {
         GameScene g = Host.StartGame();
         var where = InterstitialController.InterstitialLocationType.ENTRY_CONTINUE;
@@ -170,12 +191,16 @@ public class Issue6OfferTests
         Engine.RunSeconds(1.1f);
         Assert.True(BackQuitGame.enabledDialog);
         Assert.False(RequestEnded(g.interstitial));
-        Engine.RunSeconds(1f);
-        Assert.True(RequestEnded(g.interstitial));
         BackQuitGame.enabledDialog = false;
         g.interstitial.ShowInterstitial(where);
-        Engine.RunSeconds(1.1f);
+        Engine.RunSeconds(1f);
+        Assert.True(RequestEnded(g.interstitial));
         Assert.False(BackQuitGame.enabledDialog);
+        // Once it has ended, the next request for the same location is shown.
+        g.interstitial.ShowInterstitial(where);
+        Engine.RunSeconds(1.1f);
+        Assert.True(BackQuitGame.enabledDialog);
+        Assert.False(RequestEnded(g.interstitial));
     }
 
     [Fact]

@@ -167,6 +167,16 @@ public class Issue8SaveLoadTests
     }
 
     [Fact]
+    public void SaveDataNamingAnotherTypeIsRefusedBeforeItIsBuilt()
+    {
+        Host.StartGame();
+        var stream = new MemoryStream();
+        new BinaryFormatter().Serialize(stream, new Version(1, 2));
+        Assert.Throws<System.Runtime.Serialization.SerializationException>(() => SaveLoadControll.control.SetPlayerData(stream.ToArray()));
+        Assert.Equal(500, PlayerPrefsX.GetLong("coins"));
+    }
+
+    [Fact]
     public void ZapamtiStoresTheSlotKeysOfTheLoadedDataUnderTheSlotNumber()
     {
         Host.StartGame();
