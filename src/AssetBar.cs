@@ -156,8 +156,12 @@ public class AssetBar : MonoBehaviour
             selected.GetComponent<AssetBarItem>().Deactivate();
         }else{
             Debug.Log("Uso u takenAssetSpace");
-            // Puts the item at index 0 without marking a slot as taken.
+            // Puts the item at index 0; the marks of the slots before its old place move up one
+            // with them.
+            int oldIndex = assets[indexInArray].transform.GetSiblingIndex();
             assets[indexInArray].transform.SetSiblingIndex(0);
+            System.Array.Copy(takenAssetSpace, 0, takenAssetSpace, 1, oldIndex);
+            takenAssetSpace[0] = true;
             assetsOnScene[indexInArray].GetComponent<AssetToAssetbar>().AddToAssetAnimStart();
         }
         
@@ -202,11 +206,12 @@ public class AssetBar : MonoBehaviour
         {
             selected.GetComponent<AssetBarItem>().Deactivate();
         }
-        else
+        // The item already took its slot in AcitvateAssetDelay, so it is found there, selection or
+        // not.
         {
             for (int i = 0; i < takenAssetSpace.Length; i++)
             {
-                if (takenAssetSpace[i] == false)
+                if (transform.GetChild(i) == assets[indexInThis].transform)
                 {
                     // Clicks on the assets are enabled again here, after the delayed animation
                     // starts.

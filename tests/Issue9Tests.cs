@@ -266,6 +266,23 @@ public class Issue9Tests
 		Assert.True(clicks == 1 && Shown(5) && !ab.assetsOnScene[5].activeSelf);
 	}
 
+	[Fact]
+	public void AssetBarKeepsAFirstSiblingAndTheDelayedAddInTheLastSlotAnimatesWithAnItemSelected()
+	{
+		Play();
+		AssetBar ab = Bar("a0", "a1", "a2");
+		ab.AcitvateAssetAsFirstSibling(2);
+		ab.AcitvateAsset(0);
+		ab.AcitvateAssetDelay(1);
+		Item(0).Select();
+		Engine.RunSeconds(1.1f);
+		Assert.Equal(new[] { 2, 0, 1 }, Enumerable.Range(0, 3).Select(i => Array.IndexOf(ab.assets, Slot(i).gameObject)));
+		int clicks = 0;
+		Item(0).GetComponent<UIObjectClickEvents>().onClick.AddListener(() => clicks++);
+		Item(0).GetComponent<UIObjectClickEvents>().OnPointerClick(null);
+		Assert.True(clicks == 1 && Shown(1) && Shown(2));
+	}
+
 	// ---- 4. Item use ----
 	[Fact]
 	public void ShovelDigsOnlyWhenSelectedAndTheLampsFollowTheirItems()
