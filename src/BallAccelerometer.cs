@@ -18,7 +18,7 @@ public class BallAccelerometer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (rb.velocity.x < 3f && rb.velocity.y < 3f)
+        if (Mathf.Abs(rb.velocity.x) < 3f && Mathf.Abs(rb.velocity.y) < 3f)
         {
             // Force is scaled by frame time so the push per second does not depend on frame rate;
             // at full tilt and 60 fps that is 250 / 60 ≈ 4.2 per frame.
@@ -84,7 +84,7 @@ public class BallAccelerometer : MonoBehaviour
     public void AddForceOnClick(float x, float y)
     {
         // rb is only set in Start, so this must not be called before Start has run.
-        if (rb.velocity.x < 3f && rb.velocity.y < 3f)
+        if (Mathf.Abs(rb.velocity.x) < 3f && Mathf.Abs(rb.velocity.y) < 3f)
         {
             rb.AddForce(new Vector2(x * speed * Time.deltaTime, y * speed * Time.deltaTime));
         }

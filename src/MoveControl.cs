@@ -21,9 +21,7 @@ public class MoveControl : MonoBehaviour
         Vector3 movementVector = new Vector3(horizontalAxis, verticalAxis, 0);
         // Physics.gravity is global, so this sets gravity for every rigidbody each step.
         Physics.gravity = new Vector3(0, 0, -1);
-        // Speed is already applied to each axis, so force scales with speed squared: speed 2 at
-        // full input gives 4.
-        rb.AddForce(movementVector * speed);
+        rb.AddForce(movementVector);
     }
     
 }

@@ -27,8 +27,8 @@ public class MoveMove : MonoBehaviour
         targetPos = transform.position;
     }
 
-    // Update is called once per frame
-    void Update()
+    // FixedUpdate is called once per physics step
+    void FixedUpdate()
     {
         // forceX stores speed times axis, so a speed above maxForce makes the next frame push
         // zero; the check is one-sided, so negative forces never reset.
@@ -120,7 +120,7 @@ public class MoveMove : MonoBehaviour
 
     }
     /// <summary>
-    /// Same force and velocity cap as Update, driven by button x and y instead of axes.
+    /// Same force and velocity cap as FixedUpdate, driven by button x and y instead of axes.
     /// </summary>
     public void BallAddForceClick(float x, float y)
     {

@@ -565,13 +565,15 @@ public class Issue9Tests
 			Engine.Frame();
 			Assert.True(tc.pressed[1].activeSelf && !tc.pressed[0].activeSelf && tc.ball.velocity == Vector3.zero);
 			Near(new Vector3(0, 9, 8), ba.transform.position);
+			Engine.RunSeconds(2f);
+			Assert.InRange(tc.ball.velocity.y, -3.1f, -3f);
 
-			// MoveControl: the force is the axes times speed squared; gravity along -z.
+			// MoveControl: the force is the axes times speed; gravity along -z.
 			Rigidbody crb = Go("ctl", 0, 0, null, typeof(Rigidbody)).GetComponent<Rigidbody>();
 			crb.gameObject.AddComponent<MoveControl>().speed = 2;
 			Engine.Frame();
 			Assert.Equal(RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation, crb.constraints);
-			Assert.True(Math.Abs(crb.velocity.x) < 1e-6 && Math.Abs(crb.velocity.y + 0.08f) < 1e-4 && Physics.gravity == new Vector3(0, 0, -1));
+			Assert.True(Math.Abs(crb.velocity.x) < 1e-6 && Math.Abs(crb.velocity.y + 0.04f) < 1e-4 && Physics.gravity == new Vector3(0, 0, -1));
 		}
 		finally { Physics.gravity = new Vector3(0, -9.81f, 0); }
 	}
