@@ -161,6 +161,8 @@ public class MusicController : MonoBehaviour {
                     room[i].musicLoop.Play();
                     StartCoroutine(FadeMusicIn(i, fadeInTime));
                 } else {
+                    // A fade-out may have left the source at 0.
+                    room[i].musicLoop.volume = room[i].musicLoopVolume;
                     room[i].musicLoop.Play();
                     Debug.Log("Play music");
                 }

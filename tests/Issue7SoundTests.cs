@@ -144,6 +144,8 @@ public class Issue7SoundTests
         Engine.RunSeconds(1.5f);
         Assert.Equal(0f, m.room[0].musicLoop.volume);
         Assert.True(m.room[0].musicLoop.isPlaying);
+        m.PlayMusicForCurrentRoom(m.room[0].room);
+        Assert.Equal(0.8f, m.room[0].musicLoop.volume);
     }
 
     [Fact]
