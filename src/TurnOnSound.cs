@@ -58,17 +58,18 @@ public class TurnOnSound : MonoBehaviour {
                 canQuit=false;
                 FadeOutCorutine=StartCoroutine(FadeOut());
             }else if(PlayerPrefsX.GetBool("sound",true) == true && CommunicationController.communicationController.CheckDeviceVolume() >= 3){
+                canQuit=false;
                 FadeOutCorutine=StartCoroutine(FadeOut());
             }
-            // While a minigame animator is in front the prompt stays up; note the loop starts
-            // FadeOut on the first minigame not in front before checking the rest.
+            // While a minigame animator is in front the prompt stays up; FadeOut starts once the
+            // last minigame is checked and none is in front.
             if(BackgroundController.instance!=null && canQuit){                
                 for (int i = 0; i < BackgroundController.instance.miniGames.Length; i++)
                 {
                     if(BackgroundController.instance.miniGames[i].GetComponent<Animator>() != null && BackgroundController.instance.miniGames[i].GetComponent<Animator>().GetBool("Front")){
                         Debug.Log("Some minigame opened");
                         return;//Ako je minigame otvoren onda nema potrebe voditi dalje se daljni nije otvoren pa nastavlja dalje
-                    }else{
+                    }else if(i == BackgroundController.instance.miniGames.Length - 1){
                         Debug.Log("No more minigames can fadeout");
                         FadeOutCorutine=StartCoroutine(FadeOut());
                         canQuit=false;

@@ -365,7 +365,10 @@ public class Issue7SoundTests
         Level level = ToLevel(88);
         GameObject miniGame = Scenes.Obj("miniGame", level.transform);
         miniGame.AddComponent<Animator>().SetBool("Front", true);
-        BackgroundController.instance.miniGames = new[] { miniGame };
+        // A closed mini-game listed before the open one does not end the prompt.
+        GameObject closed = Scenes.Obj("closedMiniGame", level.transform);
+        closed.AddComponent<Animator>();
+        BackgroundController.instance.miniGames = new[] { closed, miniGame };
         g.turnOnSound.CheckSound();
         Engine.RunSeconds(3f);
         Assert.True(g.turnOnSound.background.gameObject.activeSelf);
