@@ -30,14 +30,13 @@ public class onPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             } else {
                 // Each parent level is checked so shallow objects do not fail on a null parent;
                 // the sound is skipped on the LanguageScreen six levels up.
-                if (transform.parent.parent.parent.parent != null) {
-                    if (transform.parent.parent.parent.parent.parent != null) {
-                        if (transform.parent.parent.parent.parent.parent.parent != null) {
-                            if (!transform.parent.parent.parent.parent.parent.parent.gameObject.gameObject.name.Equals("LanguageScreen")) {
-                                SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.LOCKED_ITEM);
-                            }
-                        }
-                    }
+                if (transform.parent.parent == null ||
+                    transform.parent.parent.parent == null ||
+                    transform.parent.parent.parent.parent == null ||
+                    transform.parent.parent.parent.parent.parent == null ||
+                    transform.parent.parent.parent.parent.parent.parent == null ||
+                    !transform.parent.parent.parent.parent.parent.parent.gameObject.gameObject.name.Equals("LanguageScreen")) {
+                    SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.LOCKED_ITEM);
                 }
             }
 
@@ -49,7 +48,9 @@ public class onPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     }
 
     void OnEnable() {
-        if (transform.parent.parent.parent.parent != null &&
+        if (transform.parent.parent != null &&
+            transform.parent.parent.parent != null &&
+            transform.parent.parent.parent.parent != null &&
             transform.parent.parent.parent.parent.parent != null &&
             transform.parent.parent.parent.parent.parent.parent != null &&
             transform.parent.parent.parent.parent.parent.parent.name.Equals("LanguageScreen")) {

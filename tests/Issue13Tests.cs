@@ -51,4 +51,19 @@ public class Issue13Tests : System.IDisposable
         Assert.True(c.noConnectionScreen.activeSelf);
         Assert.Null(Application.lastOpenedURL);
     }
+
+    [Fact]
+    public void AMoreRewardsButtonRightUnderItsCanvasPollsAndWhenLockedPlaysTheLockedSound()
+    {
+        GameScene g = Host.StartGame();
+        GameObject b = Scenes.Obj("ButtonMoreRewards", g.mainCanvas.transform, false);
+        b.AddComponent<UnityEngine.UI.Button>();
+        onPressButton p = b.AddComponent<onPressButton>();
+        p.objForActivation = new GameObject[0];
+        b.SetActive(true);
+        Assert.False(b.GetComponent<UnityEngine.UI.Button>().interactable);
+        p.OnPointerDown(null);
+        p.OnPointerClick(null);
+        Assert.True(g.sounds.GameSounds[(int)SoundsController.SOUND_IDS.LOCKED_ITEM].Clip.isPlaying);
+    }
 }
