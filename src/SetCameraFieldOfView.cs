@@ -84,7 +84,7 @@ public class SetCameraFieldOfView : MonoBehaviour
 
 
 	/// <summary>
-	/// Buckets width/height into the AspecRatio enum, checked from widest down, so each branch only
+	/// Buckets height/width into the AspecRatio enum, checked from widest down, so each branch only
 	/// sees ratios below the previous threshold.
 	/// </summary>
 	private void GetScreenAspectRatio()
@@ -92,7 +92,7 @@ public class SetCameraFieldOfView : MonoBehaviour
 			int displayWidth		= Screen.width;
 			int displayHeight		= Screen.height;
 
-		kolicnik = (float)displayWidth / (float)displayHeight;
+		kolicnik = (float)displayHeight / (float)displayWidth;
 
 		if (kolicnik >= 2.1f) {
 			myAspectRatio = AspecRatio._1_2;
@@ -112,7 +112,7 @@ public class SetCameraFieldOfView : MonoBehaviour
 				TouchController.maxZoomZ = 0.0f;
 		}		
 
-		// Pinch zoom speed scales with width/height, e.g. 1.778 gives 0.00711 units per pixel of
+		// Pinch zoom speed scales with height/width, e.g. 1.778 gives 0.00711 units per pixel of
 		// finger spread.
 		TouchController.perspectiveZoomSpeed = kolicnik * 0.004f;
 	}

@@ -167,8 +167,8 @@ public class Issue9Tests
 
 	// ---- 2. Field of view and aspect ----
 	[Theory]
-	[InlineData(1080, 1920, 142.06f, SetCameraFieldOfView.AspecRatio._3_4, 0.00225f)]
-	[InlineData(1920, 1080, 49.747f, SetCameraFieldOfView.AspecRatio._9_16, 0.00711f)]
+	[InlineData(1080, 1920, 142.06f, SetCameraFieldOfView.AspecRatio._9_16, 0.00711f)]
+	[InlineData(1920, 1080, 49.747f, SetCameraFieldOfView.AspecRatio._3_4, 0.00225f)]
 	public void FieldOfViewAndAspectFollowTheScreen(int w, int h, float fov, SetCameraFieldOfView.AspecRatio bucket, float speed)
 	{
 		try
