@@ -13,8 +13,8 @@ public class TriggerEnterError : MonoBehaviour {
     private bool checkMouseUp = true;
 
     /// <summary>
-    /// Static, so every instance shares the progress; there is no upper bound check, and going past
-    /// the end of correctObjects throws on the next trigger.
+    /// Static, so every instance shares the progress; once every correct object is matched,
+    /// triggers are ignored.
     /// </summary>
     public static int correctObjectIndex;
 
@@ -44,6 +44,8 @@ public class TriggerEnterError : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
+        if (correctObjectIndex >= correctObjects.Length)
+            return;
         if (other.gameObject != correctObjects[correctObjectIndex])
         {
             wrongObjEntered = true;

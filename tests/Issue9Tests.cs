@@ -644,6 +644,7 @@ public class Issue9Tests
 		Assert.Equal(1, TriggerEnterError.correctObjectIndex);
 		Assert.False(Release(c[1]));
 		Assert.Equal(2, TriggerEnterError.correctObjectIndex);
+		Assert.False(Release(c[2]));
 	}
 
 	[Fact]
