@@ -217,5 +217,10 @@ public class Logo : MonoBehaviour
     void delay()
     {
         SceneManager.LoadScene(1);
+        // Kontrola was stopped before it could start the background music, so it starts here.
+        if (PlayerPrefs.GetString("Muzika") == "a")
+        {
+            GameObject.Find("HolderZvuci").SendMessage("UpaliPozadinsku");
+        }
     }
 }
