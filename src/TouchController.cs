@@ -195,8 +195,8 @@ public class TouchController : MonoBehaviour
 
 	void TakeZoomDirection()
 	{
-        // Reads touch 1 as well, so it expects two touches whenever touchCount is above 0.
-        if (Input.touchCount > 0) {
+        // Reads touch 1 as well, so it needs two touches.
+        if (Input.touchCount > 1) {
             Vector3 initialPos1 = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 8 - transform.position.z);
             Vector3 worldPos1 = touchCamera.ScreenToWorldPoint(initialPos1);
 
@@ -211,7 +211,7 @@ public class TouchController : MonoBehaviour
 
 	void Zoom()
 	{
-        if (Input.touchCount > 0) {
+        if (Input.touchCount > 1) {
             Vector3 initialPos1 = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y,8 - transform.position.z);
 
             Vector3 initialPos2 = new Vector3(Input.GetTouch(1).position.x, Input.GetTouch(1).position.y,8 - transform.position.z);
