@@ -167,8 +167,8 @@ public class Issue9Tests
 
 	// ---- 2. Field of view and aspect ----
 	[Theory]
-	[InlineData(1080, 1920, 142.06f, SetCameraFieldOfView.AspecRatio._3_4, 0.00225f)]
-	[InlineData(1920, 1080, 49.747f, SetCameraFieldOfView.AspecRatio._9_16, 0.00711f)]
+	[InlineData(1080, 1920, 142.06f, SetCameraFieldOfView.AspecRatio._9_16, 0.00711f)]
+	[InlineData(1920, 1080, 49.747f, SetCameraFieldOfView.AspecRatio._3_4, 0.00225f)]
 	public void FieldOfViewAndAspectFollowTheScreen(int w, int h, float fov, SetCameraFieldOfView.AspecRatio bucket, float speed)
 	{
 		try
@@ -264,6 +264,23 @@ public class Issue9Tests
 		Engine.RunSeconds(0.2f);
 		ui.OnPointerClick(null);
 		Assert.True(clicks == 1 && Shown(5) && !ab.assetsOnScene[5].activeSelf);
+	}
+
+	[Fact]
+	public void AssetBarKeepsAFirstSiblingAndTheDelayedAddInTheLastSlotAnimatesWithAnItemSelected()
+	{
+		Play();
+		AssetBar ab = Bar("a0", "a1", "a2");
+		ab.AcitvateAssetAsFirstSibling(2);
+		ab.AcitvateAsset(0);
+		ab.AcitvateAssetDelay(1);
+		Item(0).Select();
+		Engine.RunSeconds(1.1f);
+		Assert.Equal(new[] { 2, 0, 1 }, Enumerable.Range(0, 3).Select(i => Array.IndexOf(ab.assets, Slot(i).gameObject)));
+		int clicks = 0;
+		Item(0).GetComponent<UIObjectClickEvents>().onClick.AddListener(() => clicks++);
+		Item(0).GetComponent<UIObjectClickEvents>().OnPointerClick(null);
+		Assert.True(clicks == 1 && Shown(1) && Shown(2));
 	}
 
 	// ---- 4. Item use ----
@@ -548,13 +565,15 @@ public class Issue9Tests
 			Engine.Frame();
 			Assert.True(tc.pressed[1].activeSelf && !tc.pressed[0].activeSelf && tc.ball.velocity == Vector3.zero);
 			Near(new Vector3(0, 9, 8), ba.transform.position);
+			Engine.RunSeconds(2f);
+			Assert.InRange(tc.ball.velocity.y, -3.1f, -3f);
 
-			// MoveControl: the force is the axes times speed squared; gravity along -z.
+			// MoveControl: the force is the axes times speed; gravity along -z.
 			Rigidbody crb = Go("ctl", 0, 0, null, typeof(Rigidbody)).GetComponent<Rigidbody>();
 			crb.gameObject.AddComponent<MoveControl>().speed = 2;
 			Engine.Frame();
 			Assert.Equal(RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation, crb.constraints);
-			Assert.True(Math.Abs(crb.velocity.x) < 1e-6 && Math.Abs(crb.velocity.y + 0.08f) < 1e-4 && Physics.gravity == new Vector3(0, 0, -1));
+			Assert.True(Math.Abs(crb.velocity.x) < 1e-6 && Math.Abs(crb.velocity.y + 0.04f) < 1e-4 && Physics.gravity == new Vector3(0, 0, -1));
 		}
 		finally { Physics.gravity = new Vector3(0, -9.81f, 0); }
 	}
@@ -625,6 +644,7 @@ public class Issue9Tests
 		Assert.Equal(1, TriggerEnterError.correctObjectIndex);
 		Assert.False(Release(c[1]));
 		Assert.Equal(2, TriggerEnterError.correctObjectIndex);
+		Assert.False(Release(c[2]));
 	}
 
 	[Fact]
