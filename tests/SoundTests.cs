@@ -8,8 +8,8 @@ using Xunit;
 using Room = MusicController.Room;
 using ID = SoundsController.SOUND_IDS;
 
-/// <summary>Issue 7: settings, music and sound, the sound prompt and the volume plugin.</summary>
-public class Issue7SoundTests
+/// <summary>Settings, music and sound, the sound prompt and the volume plugin.</summary>
+public class SoundTests
 {
     static float Mixer(string name) { Scenes.Game.mixer.GetFloat(name, out float v); return v; }
     static AudioSource Loop(Room r) { return Scenes.Game.music.room.array.First(x => x.room == r).musicLoop; }

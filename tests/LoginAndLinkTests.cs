@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Issue 13: the PlayFab login of scene 0 (job 20) and the links (job 21).</summary>
-public class Issue13Tests : System.IDisposable
+/// <summary>The PlayFab login of scene 0 and the links.</summary>
+public class LoginAndLinkTests : System.IDisposable
 {
     public void Dispose() { PlayFabClientAPI.Reset(); Debug.sink = null; }
 

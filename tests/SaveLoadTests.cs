@@ -9,8 +9,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 8: save and load (the game's PlayerPrefs key list, SaveLoadControll, the slot panels).</summary>
-public class Issue8SaveLoadTests
+/// <summary>Save and load (the game's PlayerPrefs key list, SaveLoadControll, the slot panels).</summary>
+public class SaveLoadTests
 {
     static readonly string[] SlotKeys = { "imeUredjaja", "VremeCuvanja", "TrenutniLevelZaLoadSave", "brojKoinaZaLoadSave", "brojHintovaZaLoadSave", "brojSkipovaZaLoadSave" };
 

@@ -1,4 +1,4 @@
-// Issue 5: play a level, move between levels, hints, the help arrow, the tutorial.
+// Play a level, move between levels, hints, the help arrow, the tutorial.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class Issue5Tests
+public class LevelAndHintTests
 {
     /// <summary>A fresh install whose progress is at schedule index `progress`, Play pressed.</summary>
     static GameScene Play(int progress = 0, Action<string> before = null)

@@ -7,8 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 6, jobs 4 to 6: the special offer and its timer, the free spin, interstitials.</summary>
-public class Issue6OfferTests
+/// <summary>The special offer and its timer, the free spin, interstitials.</summary>
+public class OfferTests
 {
     static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
 
@@ -23,7 +23,7 @@ public class Issue6OfferTests
         return g;
     }
 
-    // ---- job 4: the special offer ----
+    // ---- the special offer ----
     [Theory]
     [InlineData(3000)]
     [InlineData(20000)]
@@ -35,13 +35,13 @@ public class Issue6OfferTests
         SpecialOffer so = SpecialOffer.instance;
         so.ProveriIUpaliSpecialOffer("no_hints");
         Assert.True(so.gameObject.activeSelf);
-        Assert.Equal(offer == 3000 ? "1010" : "0110", Issue6ShopTests.On(so.special_3000, so.special_20000, so.specialOfferText.gameObject, so.doubleCoins));
+        Assert.Equal(offer == 3000 ? "1010" : "0110", ShopTests.On(so.special_3000, so.special_20000, so.specialOfferText.gameObject, so.doubleCoins));
         Assert.True(SpecialOfferTimer.instance.showTimeLeft);
         Assert.InRange(PlayerPrefsX.GetLong("specialOfferEnd") - Now, 24 * 3600 - 5, 24 * 3600);
         Assert.Equal(offer == 3000, g.coinHelperStart.shopOffers[1].activeSelf);
         Assert.Equal(offer == 20000, g.coinHelperLevel.shopOffers[6].activeSelf);
         Engine.Frame();
-        Assert.Equal("10", Issue6ShopTests.On(ShopLevelHelper.instance.coins, ShopLevelHelper.instance.hints));
+        Assert.Equal("10", ShopTests.On(ShopLevelHelper.instance.coins, ShopLevelHelper.instance.hints));
     }
 
     [Theory]
@@ -111,7 +111,7 @@ public class Issue6OfferTests
         Engine.RunSeconds(2.5f);
         Assert.False(SpecialOfferTimer.instance.showTimeLeft);
         Assert.Equal(0, PlayerPrefs.GetInt("current_offer"));
-        Assert.Equal("0011", Issue6ShopTests.On(g.coinHelperStart.shopOffers[1], g.coinHelperLevel.shopOffers[1], g.coinHelperStart.shopOffers[4], g.coinHelperLevel.shopOffers[4]));
+        Assert.Equal("0011", ShopTests.On(g.coinHelperStart.shopOffers[1], g.coinHelperLevel.shopOffers[1], g.coinHelperStart.shopOffers[4], g.coinHelperLevel.shopOffers[4]));
     }
 
     [Fact]
@@ -127,7 +127,7 @@ public class Issue6OfferTests
         Assert.True(g.coinHelperLevel.shopOffers[1].activeSelf);
     }
 
-    // ---- job 5: the free spin ----
+    // ---- the free spin ----
     [Fact]
     public void FreeSpinCountsDownFromStartCounting()
     {
@@ -176,7 +176,7 @@ public class Issue6OfferTests
         Assert.True(g.timer.spin.activeSelf);
     }
 
-    // ---- job 6: interstitials ----
+    // ---- interstitials ----
     static bool RequestEnded(InterstitialController ic)
     {
         return (bool)typeof(InterstitialController).GetField("skipIntersttitialFinishedProcedure", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ic);

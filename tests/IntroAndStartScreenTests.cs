@@ -1,4 +1,4 @@
-// Issue 4: the intro, the language, the start screen, the session counters, the notification gift
+// The intro, the language, the start screen, the session counters, the notification gift
 // and the texts, each run from its start on the scenes example/ builds.
 using System;
 using System.IO;
@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using UPersian.Utils;
 using Xunit;
 
-public class Issue4Tests
+public class IntroAndStartScreenTests
 {
     // ---- helpers of these tests ----
     static int loadCount;
@@ -370,12 +370,12 @@ public class Issue4Tests
     [Fact]
     public void TheSavedLanguageHasItsOwnTextsAndALanguageWithoutAFileTheDefaultOnes()
     {
-        string file = Path.Combine(AppContext.BaseDirectory, "Languages", "issue4lang.txt");
+        string file = Path.Combine(AppContext.BaseDirectory, "Languages", "extralang.txt");
         string english = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Languages", "english.txt"));
         File.WriteAllText(file, english.Replace("level=Level ***", "level=Nivo ***").Replace("TextHints.text1=Look around the room carefully.", "TextHints.text1=Pogledaj\\nsobu"));
         try
         {
-            GameScene g = Launch(Host.NewDataPath(), () => { PlayerPrefs.SetString("language", "issue4lang"); PlayerPrefs.SetInt("progress", 2); });
+            GameScene g = Launch(Host.NewDataPath(), () => { PlayerPrefs.SetString("language", "extralang"); PlayerPrefs.SetInt("progress", 2); });
             Assert.Equal("Pogledaj\nsobu", TextHints.text1);
             Assert.Equal("Some objects can be moved.", TextHints.text2);
             Assert.Equal("Nivo 3", g.playerPrefsController.currentLevel.text);

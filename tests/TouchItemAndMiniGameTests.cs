@@ -7,9 +7,9 @@ using UnityEngine.UI;
 using Xunit;
 using S = SoundsController.SOUND_IDS;
 
-/// <summary>Issue 9: camera and touch, items, mini-games. A mini-game's objects are built under the running
+/// <summary>Camera and touch, items, mini-games. A mini-game's objects are built under the running
 /// level as its prefab holds them, then driven through the methods their objects' events call.</summary>
-public class Issue9Tests
+public class TouchItemAndMiniGameTests
 {
 	static Camera Cam => Scenes.Game.camera.GetComponent<Camera>();
 	static Transform L => Level.instance.transform;
