@@ -49,7 +49,7 @@ public class ArabicFixerUIText : MonoBehaviour {
 
         string language = PlayerPrefs.GetString("language");
         // Objects tagged defaultFont are fixed whatever the language is.
-        if (language.Equals("farsi") || language.Equals("arabic") || base.tag.Equals("defaultFont"))
+        if (language.Equals("farsi") || language.Equals("arabic") || tag.Equals("defaultFont"))
         {
             if (!textField.Equals(textComponent.text))
             {

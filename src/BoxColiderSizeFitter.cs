@@ -7,8 +7,8 @@ public class BoxColiderSizeFitter : MonoBehaviour
 
 	private void OnEnable()
 	{
-		rect = base.gameObject.GetComponent<RectTransform>();
-		boxColider = base.gameObject.GetComponent<BoxCollider>();
+		rect = gameObject.GetComponent<RectTransform>();
+		boxColider = gameObject.GetComponent<BoxCollider>();
 		StartCoroutine("FindWidth");
 	}
 

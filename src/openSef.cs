@@ -4,7 +4,7 @@ public class openSef : MonoBehaviour
 {
     private void Start()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     public void NoInteractible()
