@@ -39,9 +39,9 @@ public class CommunicationControllerPrvaScena : MonoBehaviour
 
 	public void CoinsPlus(int numOfCoins)
 	{
-		long num = PlayerPrefsX.GetLong("coins", 0L);
-		num += (long)numOfCoins;
-		PlayerPrefsX.SetLong("coins", num);
+		long coins = PlayerPrefsX.GetLong("coins", 0L);
+		coins += numOfCoins;
+		PlayerPrefsX.SetLong("coins", coins);
 	}
 
 	public void SetInterstitialDostupan(string arg)

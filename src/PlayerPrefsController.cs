@@ -161,19 +161,19 @@ public class PlayerPrefsController : MonoBehaviour
         Debug.Log("AddHints");
 
 
-        int num = PlayerPrefs.GetInt("hintsLeft");
+        int hintsLeft = PlayerPrefs.GetInt("hintsLeft");
         // No upper bound is applied. A negative i lowers the stored count and can take it below
         // zero.
-        PlayerPrefs.SetInt("hintsLeft", num + i);
+        PlayerPrefs.SetInt("hintsLeft", hintsLeft + i);
     }
 
     public void AddSkips(int i)
     {
 
-        int num = PlayerPrefs.GetInt("skipsLeft");
+        int skipsLeft = PlayerPrefs.GetInt("skipsLeft");
         Debug.Log("AddSkips");
 
-        PlayerPrefs.SetInt("skipsLeft", num + i);
+        PlayerPrefs.SetInt("skipsLeft", skipsLeft + i);
     }
     private void OnApplicationFocus(bool focus)
     {
@@ -268,12 +268,12 @@ public class PlayerPrefsController : MonoBehaviour
     public void UpdatePointsAndProgress(int index, float value, int coinsWon)
     {
         // The score is rounded to the nearest whole number, so 87.5 is stored as 88.
-        int val = Mathf.RoundToInt(value);
+        int score = Mathf.RoundToInt(value);
         CoinsPlus(coinsWon);
         // The level comes in as an ID but points are stored by play-order index, so it is
         // converted before use.
         int indxx = RasporedNivoa.instance.UzmiIndexPoID(index);
-        pointsArray[indxx] = val;
+        pointsArray[indxx] = score;
         PlayerPrefsX.SetIntArray("points", pointsArray);
         numOfPointsField.text = SumOfPoints().ToString();
         Debug.Log("<><><>LEVEL UpdatePointsAndProgress currentLevelID=" + levelDone);
@@ -295,11 +295,11 @@ public class PlayerPrefsController : MonoBehaviour
     }
     public void CoinsPlus(int numOfCoins)
     {
-        long num = PlayerPrefsX.GetLong("coins");
+        long coinsTotal = PlayerPrefsX.GetLong("coins");
         // numOfCoins may be negative. The coin label is updated before the value is saved.
-        num += (long)numOfCoins;
-        coins.text = num.ToString();
-        PlayerPrefsX.SetLong("coins", num);
+        coinsTotal += numOfCoins;
+        coins.text = coinsTotal.ToString();
+        PlayerPrefsX.SetLong("coins", coinsTotal);
 
         if (GPlaySkripta.gPlaySkripta != null)
         {
@@ -309,21 +309,20 @@ public class PlayerPrefsController : MonoBehaviour
     }
     public int SumOfPoints()
     {
-        int num1 = 0;
-        foreach (int num2 in pointsArray)
+        int total = 0;
+        foreach (int points in pointsArray)
         {
-            if (num2 > 0)
-                num1 += num2;
+            if (points > 0)
+                total += points;
         }
-        return num1;
+        return total;
     }
     void SetCameraFieldOfView()
     {
         // The field of view grows with how tall the screen is. For a 16:9 portrait screen (ratio
         // about 1.78), it comes to about 75.96*1.78+7.02 ≈ 142.
-        float ratio = (float)Screen.height / (float)Screen.width;
-        float value = 75.960175f * ratio + 7.0198717f;
-        gameObject.GetComponent<Camera>().fieldOfView = value;
+        float ratio = (float)Screen.height / Screen.width;
+        gameObject.GetComponent<Camera>().fieldOfView = 75.960175f * ratio + 7.0198717f;
     }
     public void GoToUrl(string s)
     {
@@ -587,31 +586,31 @@ public class PlayerPrefsController : MonoBehaviour
         totalCoinsSpended += coinsSpended;
         PlayerPrefs.SetInt("coin_spend", totalCoinsSpended);
 
-        string txt = "B";
+        string eventSuffix = "B";
         // At most one event is sent per purchase, the highest milestone reached. For example,
         // going from 150 to 3150 in one purchase reports only 3000, skipping 200, 750 and 2000.
         if (totalCoinsSpended >= 3000)
         {
             PlayerPrefs.SetInt("coin_spend_log", 3000);
-            string eventName = "coins_spent_balance_" + txt;
+            string eventName = "coins_spent_balance_" + eventSuffix;
             CommunicationController.communicationController.LogToFirebaseCoinsSpended(eventName, "3000");
         }
         else if (totalCoinsSpended >= 2000 && coinLog < 2000)
         {
             PlayerPrefs.SetInt("coin_spend_log", 2000);
-            string eventName = "coins_spent_balance_" + txt;
+            string eventName = "coins_spent_balance_" + eventSuffix;
             CommunicationController.communicationController.LogToFirebaseCoinsSpended(eventName, "2000");
         }
         else if (totalCoinsSpended >= 750 && coinLog < 750)
         {
             PlayerPrefs.SetInt("coin_spend_log", 750);
-            string eventName = "coins_spent_balance_" + txt;
+            string eventName = "coins_spent_balance_" + eventSuffix;
             CommunicationController.communicationController.LogToFirebaseCoinsSpended(eventName, "750");
         }
         else if (totalCoinsSpended >= 200 && coinLog < 200)
         {
             PlayerPrefs.SetInt("coin_spend_log", 200);
-            string eventName = "coins_spent_balance_" + txt;
+            string eventName = "coins_spent_balance_" + eventSuffix;
             CommunicationController.communicationController.LogToFirebaseCoinsSpended(eventName, "200");
         }
 

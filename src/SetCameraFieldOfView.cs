@@ -33,7 +33,7 @@ public class SetCameraFieldOfView : MonoBehaviour
 		int displayHeight		= Screen.height;
 
 
-		float ratio = (float)displayHeight / (float)displayWidth;
+		float ratio = (float)displayHeight / displayWidth;
 
 		// Linear fit of field of view against height/width; a 1080x1920 portrait screen has ratio
 		// 1.778, giving about 142.1 degrees.
@@ -65,7 +65,7 @@ public class SetCameraFieldOfView : MonoBehaviour
 			int displayWidth		= Screen.width;
 			int displayHeight		= Screen.height;
 
-			float ratio = (float)displayHeight / (float)displayWidth;
+			float ratio = (float)displayHeight / displayWidth;
 
 			float FOV = 75.960175f * ratio + 7.0198717f;
 
@@ -92,7 +92,7 @@ public class SetCameraFieldOfView : MonoBehaviour
 			int displayWidth		= Screen.width;
 			int displayHeight		= Screen.height;
 
-		kolicnik = (float)displayHeight / (float)displayWidth;
+		kolicnik = (float)displayHeight / displayWidth;
 
 		if (kolicnik >= 2.1f) {
 			myAspectRatio = AspecRatio._1_2;

@@ -10,7 +10,7 @@ public class ascpectTest : MonoBehaviour
     void Awake()
     {
         float targetaspect = 16.0f / 9.0f; //16:9
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
         Debug.Log("windowaspect: "+ windowaspect);
         if (windowaspect < 1.79f)
         {
