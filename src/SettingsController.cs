@@ -39,8 +39,8 @@ public class SettingsController : MonoBehaviour {
 		ukljucenaMuzika.SetActive (musicEnable);
 		PlayerPrefsX.SetBool ("music", musicEnable);
         MusicController._instance.CheckMusicStart();
-		string musicOn = musicEnable ? "btn_music_on" : "btn_music_off";
-		CommunicationController.communicationController.LogEventUsingFirebase (musicOn);
+		string musicEvent = musicEnable ? "btn_music_on" : "btn_music_off";
+		CommunicationController.communicationController.LogEventUsingFirebase (musicEvent);
 	}
 
 	public void SetOppositeSound(){
@@ -52,8 +52,8 @@ public class SettingsController : MonoBehaviour {
 		SoundsController.soundsController.CheckSound ();
 
 
-		string soundOn = soundEnable ? "btn_sound_on" : "btn_sound_off";
-		CommunicationController.communicationController.LogEventUsingFirebase (soundOn);
+		string soundEvent = soundEnable ? "btn_sound_on" : "btn_sound_off";
+		CommunicationController.communicationController.LogEventUsingFirebase (soundEvent);
 	}
 		
 	/// <summary>

@@ -51,9 +51,9 @@ public class TouchController : MonoBehaviour
 		interactable = true;
 	}
 
-	public void SetInteractable(bool b)
+	public void SetInteractable(bool isInteractable)
 	{
-		interactable = b;
+		interactable = isInteractable;
 	}
 
 	bool IsMiniGameOpened()
@@ -114,13 +114,13 @@ public class TouchController : MonoBehaviour
 					pos.z = 4f;
 				}
 
-				Vector3 worldPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, pos.z);
-				Vector3 screenPos = Camera.main.ScreenToWorldPoint(worldPos);
+				Vector3 mouseScreenPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, pos.z);
+				Vector3 mouseWorldPos = Camera.main.ScreenToWorldPoint(mouseScreenPos);
 				Debug.Log (pos.z);
 
 				if(pos.z < 4f)
 				{
-					camera.transform.position = Vector3.MoveTowards(camera.transform.position, screenPos, cameraZoomSpeed * Time.deltaTime);
+					camera.transform.position = Vector3.MoveTowards(camera.transform.position, mouseWorldPos, cameraZoomSpeed * Time.deltaTime);
 				}
 			}
 			else if(Input.mouseScrollDelta.y < 0f)
@@ -132,8 +132,7 @@ public class TouchController : MonoBehaviour
 				{
 					pos.z = 0;
 				}
-				Vector3 pos2 = Vector3.zero;
-				camera.transform.position = Vector3.MoveTowards(camera.transform.position, pos2, cameraZoomSpeed * Time.deltaTime);
+				camera.transform.position = Vector3.MoveTowards(camera.transform.position, Vector3.zero, cameraZoomSpeed * Time.deltaTime);
 			}
 		}
 		else
@@ -239,9 +238,9 @@ public class TouchController : MonoBehaviour
         }
 	}
 
-	public void Lock(bool b)
+	public void Lock(bool isLocked)
 	{
-		locked = b;
+		locked = isLocked;
 	}
 
 	public void ZoomOutAndDisableZoom(float deley)
@@ -270,9 +269,9 @@ public class TouchController : MonoBehaviour
 		zoomEnabled = false;
 	}
 
-	public void SetZoomEnabled(bool b)
+	public void SetZoomEnabled(bool isEnabled)
 	{
-		zoomEnabled = b;
+		zoomEnabled = isEnabled;
 	}
 
 	public void EnableZoomAfter(float sec)
@@ -316,11 +315,11 @@ public class TouchController : MonoBehaviour
 	/// </summary>
 	public void SetClampBetween()
 	{
-		Vector3 bs = camera.ViewportToWorldPoint (new Vector3 (0f, 0f, 8));
+		Vector3 bottomLeft = camera.ViewportToWorldPoint (new Vector3 (0f, 0f, 8));
 
 		if (instance != null) {
-			clampBetweenX = transform.position.x - bs.x;
-			clampBetweenY = transform.position.y - bs.y;
+			clampBetweenX = transform.position.x - bottomLeft.x;
+			clampBetweenY = transform.position.y - bottomLeft.y;
 		}
 	}
 

@@ -8,24 +8,24 @@ public class onPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
     public GameObject[] objForActivation;
 
-    bool interactable;
+    bool isCurrentLanguage;
 
     public UnityEngine.Events.UnityEvent InternetOn;
     public UnityEngine.Events.UnityEvent InternetOff;
 
-    bool locked;
+    bool wasInteractable;
     bool pressed;
 
 
     #region OnClicks
 
     /// <summary>
-    /// The name, not a flag, turns off click sounds. locked holds whether the button was
+    /// The name, not a flag, turns off click sounds. wasInteractable holds whether the button was
     /// interactable at press, so an interactable button plays the normal click.
     /// </summary>
     public void OnPointerClick(PointerEventData pointerEventData) {
         if (!gameObject.name.Equals("ButtonNO_SOUND")) {
-            if (locked) {
+            if (wasInteractable) {
                 SoundsController.soundsController.PlaySound(SoundsController.SOUND_IDS.MAIN_BUTTON_CLICK);
             } else {
                 // Each parent level is checked so shallow objects do not fail on a null parent;
@@ -67,7 +67,7 @@ public class onPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
                 objForActivation[i].SetActive(activate);
             }
             gameObject.GetComponent<Button>().interactable = !activate;
-            interactable = activate;
+            isCurrentLanguage = activate;
         } else {
             for (int i = 0; i < objForActivation.Length; i++) {
                 objForActivation[i].SetActive(false);
@@ -115,9 +115,9 @@ public class onPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     /// left button.
     /// </summary>
     public void OnPointerDown(PointerEventData eventData) {
-        locked = gameObject.GetComponent<Button>().interactable;
+        wasInteractable = gameObject.GetComponent<Button>().interactable;
 
-        if (!interactable && gameObject.GetComponent<Button>().interactable) {
+        if (!isCurrentLanguage && gameObject.GetComponent<Button>().interactable) {
             pressed = true;
             if (eventData.button == PointerEventData.InputButton.Left) {
                 for (int i = 0; i < objForActivation.Length; i++) {
@@ -130,7 +130,7 @@ public class onPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     
 
     public void OnPointerUp(PointerEventData eventData) {
-        if (!interactable) {
+        if (!isCurrentLanguage) {
             pressed = false;
             for (int i = 0; i < objForActivation.Length; i++) {
                 objForActivation[i].SetActive(false);
@@ -139,7 +139,7 @@ public class onPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     }
 
     public void OnPointerEnter(PointerEventData eventData) {
-        if (!interactable) {
+        if (!isCurrentLanguage) {
             if (pressed) {
                 for (int i = 0; i < objForActivation.Length; i++) {
                     objForActivation[i].SetActive(true);
@@ -149,7 +149,7 @@ public class onPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     }
 
     public void OnPointerExit(PointerEventData eventData) {
-        if (!interactable) {
+        if (!isCurrentLanguage) {
             if (pressed) {
                 for (int i = 0; i < objForActivation.Length; i++) {
                     objForActivation[i].SetActive(false);
