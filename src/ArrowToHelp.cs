@@ -101,7 +101,7 @@ public class ArrowToHelp : MonoBehaviour
         }
     }
     
-    public void StartCountingTimeForHelp(bool b,int tezinaNivoa)
+    public void StartCountingTimeForHelp(bool run,int tezinaNivoa)
     {
         timePass=0;
         pointer.SetActive(false);
@@ -112,11 +112,11 @@ public class ArrowToHelp : MonoBehaviour
             // For tezinaNivoa 5, the first reminder waits 35 seconds and later ones 70.
             startArrowAfter=(tezinaNivoa*3)+20;
             arrowEvery=startArrowAfter*2;
-            startTimer = b;
-            listenClick = b;
+            startTimer = run;
+            listenClick = run;
         }
     }
-    public void ContinueCounting(bool b, int tezinaNivoa)
+    public void ContinueCounting(bool run, int tezinaNivoa)
     {
         // Takes off 5 seconds of idle time, never going below 0.
         timePass-=5;
@@ -129,8 +129,8 @@ public class ArrowToHelp : MonoBehaviour
         CancelInvoke();
         if (tezinaNivoa != 0)
         {
-            startTimer = b;
-            listenClick = b;
+            startTimer = run;
+            listenClick = run;
         }
     }
 

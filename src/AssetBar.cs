@@ -250,9 +250,9 @@ public class AssetBar : MonoBehaviour
         AcitvateAssetWithDelay(index);
     }
 
-    public void SetAsFirstSibling(GameObject obj)
+    public void SetAsFirstSibling(GameObject asset)
     {
-        obj.transform.SetAsFirstSibling();
+        asset.transform.SetAsFirstSibling();
     }
 
 }

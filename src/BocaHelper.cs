@@ -12,7 +12,7 @@ public class BocaHelper : MonoBehaviour
 		instance = this;
 	}
 
-	public void SetAllColliders(bool b)
+	public void SetAllColliders(bool enable)
 	{
 		if (locked)
 		{
@@ -22,31 +22,31 @@ public class BocaHelper : MonoBehaviour
 		{
 			if (boxCollider != null)
 			{
-				boxCollider.enabled = b;
+				boxCollider.enabled = enable;
 			}
 		}
 	}
 
-	public void SetAndLockColliders(bool b)
+	public void SetAndLockColliders(bool enable)
 	{
 		locked = true;
 		foreach (BoxCollider boxCollider in bottles)
 		{
-			boxCollider.enabled = b;
+			boxCollider.enabled = enable;
 		}
 	}
 
-	public void SetAndUnlockColliders(bool b)
+	public void SetAndUnlockColliders(bool enable)
 	{
 		locked = false;
 		foreach (BoxCollider boxCollider in bottles)
 		{
-			boxCollider.enabled = b;
+			boxCollider.enabled = enable;
 		}
 	}
 
-	public void SetPointerDrag(bool b)
+	public void SetPointerDrag(bool active)
 	{
-		pointerDrag.SetActive(b);
+		pointerDrag.SetActive(active);
 	}
 }

@@ -65,15 +65,15 @@ public class CoinHelper : MonoBehaviour
 
 	private int GetActiveObjNumber()
 	{
-		int num = 0;
+		int activeCount = 0;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			if (transform.GetChild(i).gameObject.activeSelf)
 			{
-				num++;
+				activeCount++;
 			}
 		}
-		return num;
+		return activeCount;
 	}
 
 	public void OnEnableCheckRaspored()

@@ -842,10 +842,10 @@ public class CommunicationController : MonoBehaviour
     {
         Debug.Log("greske PaketSpecialCena primio " + cena);
 
-        string[] g = cena.Split(new char[] { '_' });
-        string cenaS = g[0];
-        string cenaStaraS = g[1];
-        string cenaBrojCoinaS = g[2];
+        string[] parts = cena.Split(new char[] { '_' });
+        string cenaS = parts[0];
+        string cenaStaraS = parts[1];
+        string cenaBrojCoinaS = parts[2];
 
         foreach (Text t in paketSpecial_old_CenaText)
         {
@@ -961,8 +961,7 @@ public class CommunicationController : MonoBehaviour
 
     public void CallToastMsgNoMoreHints(string x)
     {
-        string data = x;
-        ToastController.instance.ShowToast(data);
+        ToastController.instance.ShowToast(x);
     }
 
 

@@ -72,7 +72,7 @@ public class HintWithAssets : MonoBehaviour {
 		steps[i].Invoke();
 	}
 
-	public void SetSkipBtnInteractive (bool b) {
-		LevelController.instance.useSkipBtn.interactable = b;
+	public void SetSkipBtnInteractive (bool interactable) {
+		LevelController.instance.useSkipBtn.interactable = interactable;
 	}
 }

@@ -429,20 +429,20 @@ public class Level : MonoBehaviour {
         return 50;
     }
 
-    public void StartTimer(bool b)
+    public void StartTimer(bool run)
     {
-        startTimer = b;
+        startTimer = run;
         // Starting the timer clears finished, and stopping it sets finished. Update only counts
         // down while finished is false.
-        finished = !b;
-        ArrowToHelp.instance.StartCountingTimeForHelp(b, tezina);
+        finished = !run;
+        ArrowToHelp.instance.StartCountingTimeForHelp(run, tezina);
     }
 
-    public void ContinueTimer(bool b)
+    public void ContinueTimer(bool run)
     {
-        startTimer = b;
-        finished = !b;
-        ArrowToHelp.instance.ContinueCounting(b, tezina);
+        startTimer = run;
+        finished = !run;
+        ArrowToHelp.instance.ContinueCounting(run, tezina);
     }
 
     public void AddCoins(int index)
@@ -599,18 +599,18 @@ public class Level : MonoBehaviour {
 
                     // Seconds between install time and the start of this session. 86400 is 24
                     // hours and 48 * 3600 is 48 hours.
-                    int diff2 = (int)(CommunicationController.startTimeInGame - CommunicationController.installTime);
-                    if (levelIndex == 10 && diff2 < 86400)
+                    int secondsSinceInstall = (int)(CommunicationController.startTimeInGame - CommunicationController.installTime);
+                    if (levelIndex == 10 && secondsSinceInstall < 86400)
                     {
                         CommunicationController.communicationController.LogEventUsingFirebase("lvl_10_under_24h");
                     }
                     else
-                    if (levelIndex == 20 && diff2 < 86400)
+                    if (levelIndex == 20 && secondsSinceInstall < 86400)
                     {
                         CommunicationController.communicationController.LogEventUsingFirebase("lvl_20_under_24h");
                     }
                     else
-                    if (levelIndex == 30 && diff2 < 48 * 3600)
+                    if (levelIndex == 30 && secondsSinceInstall < 48 * 3600)
                     {
                         CommunicationController.communicationController.LogEventUsingFirebase("lvl_30_under_48h");
                     }
@@ -729,9 +729,9 @@ public class Level : MonoBehaviour {
         onFinishLevel.SetPersistentListenerState(index, UnityEventCallState.Off);
     }
 
-    public void SetZoom(bool b)
+    public void SetZoom(bool enable)
     {
-        TouchController.instance.SetZoomEnabled(b);
+        TouchController.instance.SetZoomEnabled(enable);
         Debug.Log("Test log");
     }
 

@@ -134,8 +134,8 @@ public class LevelController : MonoBehaviour {
         // The prefab is always loaded by the index-mapped value, whatever transformGivenID was.
         // Without the flag, currentLevelID and the loaded prefab can therefore name different
         // levels.
-        int a = RasporedNivoa.instance.UzmiIDPoIndexu(id);
-        currentLvlInstance    = Instantiate(Resources.Load(a.ToString(), typeof(GameObject))) as GameObject;
+        int prefabID = RasporedNivoa.instance.UzmiIDPoIndexu(id);
+        currentLvlInstance    = Instantiate(Resources.Load(prefabID.ToString(), typeof(GameObject))) as GameObject;
         currentLvlInstance.transform.parent = parentForlRooms;
         currentLvlInstance.SetActive(true);
         SoundsController.soundsController.StopAllSoundsIgnore();
@@ -199,9 +199,9 @@ public class LevelController : MonoBehaviour {
         }
     }
 
-    public void                           YouwinScreenOnStart(bool b)
+    public void                           YouwinScreenOnStart(bool enable)
     {
-        youWinScreen.GetComponent<OnStart>().enabled  = b;
+        youWinScreen.GetComponent<OnStart>().enabled  = enable;
     }
 
     void                                  Update()
@@ -215,10 +215,10 @@ public class LevelController : MonoBehaviour {
             hintBtn.GetComponent<Button>().interactable  = false;
         }
 
-        int n = currentLevelID + 1;
+        int shownLevel = currentLevelID + 1;
         // Shows the raw level ID plus one, not the schedule index that SetText uses. Under a
         // reordered schedule the two labels can differ.
-        levelText.GetComponent<Text>().text            = "Level : " + n;
+        levelText.GetComponent<Text>().text            = "Level : " + shownLevel;
     }
     // method za dugme Dalje ... pomocu rasporeda dohvatamo indeks sledeceg levela
     // i obavljamo Destroy i Instantiate na dobijeni level
@@ -230,30 +230,30 @@ public class LevelController : MonoBehaviour {
         currentLevelID = RasporedNivoa.instance.UzmiSledeci(currentLevelID);
         Destroy(currentLvlInstance);
 
-        int a = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
+        int nextIndex = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
         // Wraps to index 0 only when the index is strictly greater than ukupnoNivoa, so an index
-        // equal to ukupnoNivoa is still loaded. The prefab is named by the level ID at index a.
-        if (a > RasporedNivoa.instance.ukupnoNivoa) {
-            a = 0;
+        // equal to ukupnoNivoa is still loaded. The prefab is named by the level ID at index nextIndex.
+        if (nextIndex > RasporedNivoa.instance.ukupnoNivoa) {
+            nextIndex = 0;
         }
-        currentLvlInstance    = Instantiate(Resources.Load(RasporedNivoa.instance.UzmiIDPoIndexu(a).ToString(), typeof(GameObject))) as GameObject;
+        currentLvlInstance    = Instantiate(Resources.Load(RasporedNivoa.instance.UzmiIDPoIndexu(nextIndex).ToString(), typeof(GameObject))) as GameObject;
         currentLvlInstance.transform.parent = parentForlRooms;
         currentLvlInstance.SetActive(true);
         StartTimer(true);
     }
 
-    public void         StartTimer(bool b) {
-        currentLvlInstance.GetComponent<Level>().StartTimer(b);
+    public void         StartTimer(bool running) {
+        currentLvlInstance.GetComponent<Level>().StartTimer(running);
         // Passing false also presses the active hint's bc, so a hint in progress is closed
         // whenever the timer is stopped.
-        if (b == false && HintWithAssets.instance != null && HintWithAssets.instance.bc != null) {
+        if (running == false && HintWithAssets.instance != null && HintWithAssets.instance.bc != null) {
             HintWithAssets.instance.bc.Pressed();
         }
     }
 
-    public void         ContinueTimer(bool b) {
-        currentLvlInstance.GetComponent<Level>().ContinueTimer(b);
-        if (b == false && HintWithAssets.instance != null && HintWithAssets.instance.bc != null) {
+    public void         ContinueTimer(bool running) {
+        currentLvlInstance.GetComponent<Level>().ContinueTimer(running);
+        if (running == false && HintWithAssets.instance != null && HintWithAssets.instance.bc != null) {
             HintWithAssets.instance.bc.Pressed();
         }
     }
@@ -262,23 +262,23 @@ public class LevelController : MonoBehaviour {
     // isto kao nextLevel ali provera poena i upisivanje -2 poena
     public void                           DirectToNextLevel() {
         // uvecavamo currentLevelID dohvatanjem sledeceg levela
-        int c = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
+        int levelIndex = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
         // A negative score marks a level as unsolved. Skipping it records -2 points against its ID
         // before moving on, so a level that was already solved keeps its score.
-        if (PlayerPrefsController.instance.pointsArray[c] < 0) {
+        if (PlayerPrefsController.instance.pointsArray[levelIndex] < 0) {
             // points+=-2 pa ide UpdateProgress
-            int b = RasporedNivoa.instance.UzmiIDPoIndexu(c);
-            PlayerPrefsController.instance.UpdatePointsAndProgress(b, -2, 0);
+            int levelID = RasporedNivoa.instance.UzmiIDPoIndexu(levelIndex);
+            PlayerPrefsController.instance.UpdatePointsAndProgress(levelID, -2, 0);
         }
         currentLevelID = RasporedNivoa.instance.UzmiSledeci(currentLevelID);
-        c = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
+        levelIndex = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
 
         Destroy(currentLvlInstance);
-        // This clamp bound differs from nextLevel's by one. The clamped c is not used afterwards,
+        // This clamp bound differs from nextLevel's by one. The clamped levelIndex is not used afterwards,
         // because the prefab below is loaded by currentLevelID.
-        if (c > RasporedNivoa.instance.ukupnoNivoa-1)
+        if (levelIndex > RasporedNivoa.instance.ukupnoNivoa-1)
         {
-            c = 0;
+            levelIndex = 0;
         }
         currentLvlInstance = Instantiate(Resources.Load(currentLevelID.ToString(), typeof(GameObject))) as GameObject;
         currentLvlInstance.transform.parent = parentForlRooms;
@@ -301,7 +301,7 @@ public class LevelController : MonoBehaviour {
     // ne unistava odmah postojeci level i ne kreira dalje
     // puta u corutine ce ispuniti te requirements
     public void                           DestroyCurrentNextDeactiveLvl () {
-        int c = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
+        int currentIndex = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
         currentLevelID = RasporedNivoa.instance.UzmiSledeci(currentLevelID);
         // Wraps to the first scheduled level once the next index goes past ukupnoNivoa.
         if (RasporedNivoa.instance.UzmiIndexPoID(currentLevelID) > RasporedNivoa.instance.ukupnoNivoa) {
@@ -383,11 +383,11 @@ public class LevelController : MonoBehaviour {
     {
         // The new copy is created before the old one is destroyed. Destroy takes effect only at
         // the end of the frame, so both copies exist briefly under parentForlRooms.
-        GameObject a = Instantiate(Resources.Load(currentLevelID.ToString(), typeof(GameObject))) as GameObject;
-        a.transform.parent = parentForlRooms;
-        a.SetActive(true);
+        GameObject newInstance = Instantiate(Resources.Load(currentLevelID.ToString(), typeof(GameObject))) as GameObject;
+        newInstance.transform.parent = parentForlRooms;
+        newInstance.SetActive(true);
         Destroy(currentLvlInstance);
-        currentLvlInstance = a;
+        currentLvlInstance = newInstance;
         StartTimer(true);
 
         Camera.main.transform.position = Vector3.zero;
@@ -448,7 +448,7 @@ public class LevelController : MonoBehaviour {
     public float musicFadeOutDelay = 1;
     public float                          musicFadeInDelay;
     public GameObject hintBtn;
-    public void                           UseHint(GameObject obj)
+    public void                           UseHint(GameObject helpScreen)
     {
         // While touch input is locked, hints are ignored, so no free hint is spent.
         if (!TouchController.interactable)
@@ -477,9 +477,9 @@ public class LevelController : MonoBehaviour {
            
                 StartCoroutine(hintDelay());
             }
-            if (obj != null)
+            if (helpScreen != null)
             {
-                obj.SetActive(false);
+                helpScreen.SetActive(false);
             }
         }
         else
@@ -490,9 +490,9 @@ public class LevelController : MonoBehaviour {
             {
                 CallToastMsgComplete();
                 Debug.Log("POCINJE");
-                if (obj != null)
+                if (helpScreen != null)
                 {
-                    obj.SetActive(true);
+                    helpScreen.SetActive(true);
                 }
                 else
                 {
@@ -529,9 +529,9 @@ public class LevelController : MonoBehaviour {
 
                 }
                 Debug.Log("JUST HINT");
-                if (obj != null)
+                if (helpScreen != null)
                 {
-                    obj.SetActive(false);
+                    helpScreen.SetActive(false);
                 }
                 else
                 {
@@ -564,9 +564,9 @@ public class LevelController : MonoBehaviour {
 
                 }
                 Debug.Log("POINTER");
-                if (obj != null)
+                if (helpScreen != null)
                 {
-                    obj.SetActive(false);
+                    helpScreen.SetActive(false);
                 }
                 else
                 {
@@ -580,9 +580,9 @@ public class LevelController : MonoBehaviour {
                 // instead. The method returns before hintUsed is set.
                 CallToastMsgToPassLevel();
                 Debug.Log("POINTER");
-                if (obj != null)
+                if (helpScreen != null)
                 {
-                    obj.SetActive(true);
+                    helpScreen.SetActive(true);
                 }
                 else
                 {
@@ -640,7 +640,7 @@ public class LevelController : MonoBehaviour {
         CommunicationController.communicationController.CallToastMsgNoMoreHints(ToastMsgToPassLevel);
     }
 
-    public void         CheckLevelDialogs(GameObject obj) {
+    public void         CheckLevelDialogs(GameObject helpScreen) {
         if (HintWihtAssetLIST.instance != null)
         {
             return;
@@ -649,46 +649,46 @@ public class LevelController : MonoBehaviour {
         // The hintsLeft branches keep the help screen hidden only while the saved hint count is
         // nonzero.
         if (HintWithAssets.instance.gameObject != null && HintWithAssets.instance.playToastMsg || HintWithAssets.instance.playHint) {
-            if (obj != null)
+            if (helpScreen != null)
             {
-                obj.SetActive(true);
+                helpScreen.SetActive(true);
             }
         }
         else if (HintWithAssets.instance.gameObject != null && !HintWithAssets.instance.allDone && PlayerPrefs.GetInt("hintsLeft") != 0) {
-            if (obj != null)
+            if (helpScreen != null)
             {
-                obj.SetActive(false);
+                helpScreen.SetActive(false);
             }
         }
         else if (HintWithAssets.instance.gameObject != null && Level.doorOpened && HintWithAssets.instance.pointerAtEnd && PlayerPrefs.GetInt("hintsLeft") != 0) {
-            if (obj != null)
+            if (helpScreen != null)
             {
-                obj.SetActive(false);
+                helpScreen.SetActive(false);
             }
         }
         else {
-            if (obj != null)
+            if (helpScreen != null)
             {
-                obj.SetActive(true);
+                helpScreen.SetActive(true);
             }
         }
     }
 
     public void         UseSkip() {
         Camera.main.transform.position = Vector3.zero;
-        int c = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
-        Debug.Log("---- UseSkip ---- index=" + c);
+        int levelIndex = RasporedNivoa.instance.UzmiIndexPoID(currentLevelID);
+        Debug.Log("---- UseSkip ---- index=" + levelIndex);
         // Analytics fire only when a still-unsolved level is skipped (score -1), so re-skipping a
         // solved level is not reported twice. Note that the points array here is indexed by
         // schedule index.
-        if (PlayerPrefsX.GetIntArray("points")[c] == -1) {
-            bool d = (HintWithAssets.instance != null && HintWithAssets.instance.replayHintUsed);
-            CommunicationController.communicationController.LogEventUsingFlurryEndLevel(currentLevelID+1, hintUsed, true, Level.askUsUsed, d, currentLvlInstance.GetComponent<Level>().timePass);
+        if (PlayerPrefsX.GetIntArray("points")[levelIndex] == -1) {
+            bool replayUsed = (HintWithAssets.instance != null && HintWithAssets.instance.replayHintUsed);
+            CommunicationController.communicationController.LogEventUsingFlurryEndLevel(currentLevelID+1, hintUsed, true, Level.askUsUsed, replayUsed, currentLvlInstance.GetComponent<Level>().timePass);
 
             // Pads the 1-based index to three digits: 7 gives "l_007_level_complete" and 42 gives
             // "l_042_level_complete". Indices of 1000 and above would be unpadded.
             string levelCompleteEvent = "l_";
-            int lvlName = c + 1;
+            int lvlName = levelIndex + 1;
             if (lvlName < 10) {
                 levelCompleteEvent += "00";
             }
@@ -715,17 +715,17 @@ public class LevelController : MonoBehaviour {
             Destroy(HintWithAssets.instance.gameObject.transform.GetChild(13).gameObject);
             Destroy(HintWithAssets.instance.gameObject.transform.GetChild(14).gameObject);
             
-            int a = PlayerPrefs.GetInt("skipsLeft");
+            int skipsLeft = PlayerPrefs.GetInt("skipsLeft");
             // The skip counter is decremented without a lower bound, so it can go negative.
-            PlayerPrefs.SetInt("skipsLeft", a - 1);
+            PlayerPrefs.SetInt("skipsLeft", skipsLeft - 1);
 
             Invoke("delay", 0.02f);
             return;
         }
         else {
             DirectToNextLevel();
-            int a = PlayerPrefs.GetInt("skipsLeft");
-            PlayerPrefs.SetInt("skipsLeft", a - 1);
+            int skipsLeft = PlayerPrefs.GetInt("skipsLeft");
+            PlayerPrefs.SetInt("skipsLeft", skipsLeft - 1);
 
             Invoke("delay", 0.02f);
             MusicController._instance.TurnOffAllMusic();

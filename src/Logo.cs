@@ -32,8 +32,8 @@ public class Logo : MonoBehaviour
     public GameObject Linija7;
     public GameObject loader;
 
-    GameObject go;
-    GameObject go2;
+    GameObject loadingBarScale;
+    GameObject continueButton;
 
     bool loaderActive;
     float timeee;
@@ -113,11 +113,11 @@ public class Logo : MonoBehaviour
 
     void LoaderZaReklamu()
     {
-        go = GameObject.Find("LoadingBarScal");
+        loadingBarScale = GameObject.Find("LoadingBarScal");
 
-        go2 = GameObject.Find("LoadingBar").transform.GetChild(1).gameObject;
+        continueButton = GameObject.Find("LoadingBar").transform.GetChild(1).gameObject;
 
-        if (go != null)
+        if (loadingBarScale != null)
         {
             loaderActive = true;
         }
@@ -125,8 +125,8 @@ public class Logo : MonoBehaviour
 
     void AktivirajContinueButton()
     {
-        go2.transform.parent.GetChild(0).gameObject.SetActive(false);
-        go2.SetActive(true);
+        continueButton.transform.parent.GetChild(0).gameObject.SetActive(false);
+        continueButton.SetActive(true);
     }
     public bool canSkip;
     // Update is called once per frame

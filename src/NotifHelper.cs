@@ -7,7 +7,7 @@ public class NotifHelper : MonoBehaviour {
 
 	public GameObject badge;
 
-	public void SetShowBool(bool b) {
-		badge.SetActive(b);
+	public void SetShowBool(bool show) {
+		badge.SetActive(show);
 	}
 }

@@ -42,10 +42,10 @@ public class ParticleHelper : MonoBehaviour
         fadeOut = true;
     }
 
-    public void SetLoop(bool b)
+    public void SetLoop(bool loop)
     {
         // ps is unset until Start runs.
         ParticleSystem.MainModule main = ps.main;
-        main.loop = b;
+        main.loop = loop;
     }
 }

@@ -72,17 +72,17 @@ public class SaveLoadSlot : MonoBehaviour {
 		}
 	}
 
-	public void SetButtonInteractable(bool b){
-		closeBtn.interactable = b;
-		overwriteBtn.interactable = b;
-		overwriteBtnNO.interactable = b;
-		loadBtn.interactable = b;
+	public void SetButtonInteractable(bool interactable){
+		closeBtn.interactable = interactable;
+		overwriteBtn.interactable = interactable;
+		overwriteBtnNO.interactable = interactable;
+		loadBtn.interactable = interactable;
 	}
 
 	static bool waitForSuccessfulSave;
 
-	public void SetWaitforSuccessfulSave(bool b){
-		waitForSuccessfulSave = b;
+	public void SetWaitforSuccessfulSave(bool wait){
+		waitForSuccessfulSave = wait;
 	}
 
 	public void WaitForSuccessfulSave(){

@@ -58,9 +58,9 @@ public class TriggerEnterError : MonoBehaviour {
         }
     }
 
-    public void CheckMouseUp(bool b)
+    public void CheckMouseUp(bool check)
     {
-        checkMouseUp = b;
+        checkMouseUp = check;
     }
 
     /// <summary>

@@ -73,7 +73,7 @@ public class TutorialAfterFinished : MonoBehaviour
     {
     }
 
-    public void SetNotTutorial(bool b){
-        notTutorial=b;
+    public void SetNotTutorial(bool value){
+        notTutorial=value;
     }
 }
